@@ -1,0 +1,91 @@
+using System.Data.Common;
+using UnityEngine;
+using Mono.Data.Sqlite;
+
+namespace GameClient
+{
+    /// <summary>
+    /// 读取和写入SQLite,使用ADO.NET来访问SQlite。
+    /// </summary>
+    public class SqliteTool
+    {
+        private SqliteConnection _dbConnection;
+        private SqliteCommand _dbCommand;
+        private SqliteDataReader _dbReader;
+        /// <summary>
+        /// 打开数据库
+        /// </summary>
+        /// <param name="connectionString"></param>
+        public void OpenDB(string connectionString)
+        {
+            // Open failures are only logged; afterwards the fields stay unset and later calls
+            // throw.
+            try
+            {
+                _dbConnection = new SqliteConnection(connectionString);
+                _dbConnection.Open();
+
+                _dbCommand = _dbConnection.CreateCommand();
+                Debug.Log("Sqlite: Connected to db");
+            }
+            catch (System.Exception e)
+            {
+                Debug.LogError("Sqlite: " + e);
+            }
+        }
+
+        /// <summary>
+        /// 关对数据库
+        /// </summary>
+        public void CloseDB()
+        {
+            // Command and reader are released before the connection that they depend on.
+            if (_dbCommand != null)
+            {
+                _dbCommand.Dispose();
+                _dbCommand = null;
+            }
+
+            if (_dbReader != null)
+            {
+                _dbReader.Close();
+                _dbReader = null;
+            }
+
+            if (_dbConnection != null)
+            {
+                _dbConnection.Close();
+                _dbConnection = null;
+            }
+
+        }
+
+        /// <summary>
+        /// 执行查询命名
+        /// </summary>
+        /// <param name="sqlQuery"></param>
+        /// <returns></returns>
+        public DbDataReader ExecuteQuery(string sqlQuery)
+        {
+            // A fresh command per query keeps ExecuteCmd's shared command intact; only the latest
+            // reader is kept, so the caller closes earlier ones.
+            SqliteCommand command = _dbConnection.CreateCommand();
+            command.CommandText = sqlQuery;
+            _dbReader = command.ExecuteReader();
+            return _dbReader;
+        }
+
+        /// <summary>
+        /// 执行命令
+        /// </summary>
+        /// <param name="sqlQuery"></param>
+        /// <returns></returns>
+        public bool ExecuteCmd(string sqlQuery)
+        {
+            _dbCommand.CommandText = sqlQuery;
+            // ExecuteNonQuery returns the affected row count, or -1 for statements that change no
+            // rows, so zero affected rows still yields true.
+            return _dbCommand.ExecuteNonQuery() >= 0;
+        }
+    }
+}

@@ -1,0 +1,143 @@
+using UnityEngine;
+using System.IO;
+using System.Collections;
+using System;
+
+namespace GameClient
+{
+    [SLua.DoNotToLuaAttribute]
+    public class StreamingAssetInfo
+    {
+        public StreamingAssetInfo(string path)
+        {
+            AssetPath = path;
+            State = StreamingAssetInfo.AssetState.Unload;
+        }
+
+        public string AssetPath
+        {
+            get;
+            private set;
+        }
+
+        public StreamingAssetInfo.AssetState State
+        {
+            get;
+            private set;
+        }
+
+        private WWW _www;
+
+        private int _refCount;
+
+        /// <summary>
+        /// Only starts from Unload, so calls made while a load is in progress or already finished
+        /// are ignored.
+        /// </summary>
+        public void LoadAssetAsync()
+        {
+            if (State == StreamingAssetInfo.AssetState.Unload)
+            {
+                this.State = StreamingAssetInfo.AssetState.Loading;
+                AppInterface.StartCoroutine(this.LoadAssetCoroutine());
+            }
+        }
+
+        private IEnumerator LoadAssetCoroutine()
+        {
+            string path = Path.Combine(Application.streamingAssetsPath, AssetPath);
+            _www = new WWW(path);
+            yield return _www;
+
+            try
+            {
+                if (_www.isDone)
+                {
+                    // The state becomes Loaded even when the request failed. GetTexture2D and
+                    // GetText check error and return null in that case.
+                    this.State = StreamingAssetInfo.AssetState.Loaded;
+                }
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.LogError("StreamingAssetInfo.LoadAssetCoroutine(): " + e);
+                _www.Dispose();
+                _www = null;
+            }
+        }
+
+        /// <summary>
+        /// Releases the WWW only once no references remain.
+        /// </summary>
+        public bool TryUnload()
+        {
+            if (_refCount > 0)
+            {
+                return true;
+            }
+
+            _Unload();
+            return true;
+        }
+
+        private void _Unload()
+        {
+            if (this._www != null)
+            {
+                this._www.Dispose();
+                this._www = null;
+            }
+
+            this.State = StreamingAssetInfo.AssetState.Unload;
+        }
+
+        public void AddRef()
+        {
+            _refCount += 1;
+        }
+
+        public void DelRef()
+        {
+            _refCount -= 1;
+        }
+
+        public bool IsLoaded()
+        {
+            return this.State == StreamingAssetInfo.AssetState.Loaded;
+        }
+
+        public bool IsUnloaed()
+        {
+            return this.State == StreamingAssetInfo.AssetState.Unload;
+        }
+
+        /// <summary>
+        /// Returns null unless the load finished with no error.
+        /// </summary>
+        public Texture2D GetTexture2D()
+        {
+            if (this.IsLoaded() && this._www != null && this._www.error == null)
+            {
+                return this._www.texture;
+            }
+            return null;
+        }
+
+        public string GetText()
+        {
+            if (this.IsLoaded() && this._www != null && this._www.error == null)
+            {
+                return this._www.text;
+            }
+            return null;
+        }
+
+        [SLua.DoNotToLuaAttribute]
+        public enum AssetState
+        {
+            Unload,
+            Loading,
+            Loaded,
+        }
+    }
+}
