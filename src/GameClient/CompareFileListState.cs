@@ -21,7 +21,7 @@ namespace GameClient
         {
             if (Singleton<ResDownloadMgr>.Instance.IsCompareFileListFinish)
             {
-                if (Singleton<ResDownloadMgr>.Instance.IsGetFileListSuccess)
+                if (Singleton<ResDownloadMgr>.Instance.IsCompareFileListSuccess)
                 {
                     // A zero size at priority 0 means nothing needs downloading. Only then is the
                     // new version saved, so any other path compares again on the next launch.

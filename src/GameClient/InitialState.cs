@@ -49,6 +49,11 @@ namespace GameClient
             // Loading runs as a coroutine across frames; StateUpdate polls _loadFinish rather than
             // blocking.
             AppInterface.StartCoroutine(PreloadAsset());
+
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                RequestIOSVersion();
+            }
         }
 
         public override void StateUpdate()

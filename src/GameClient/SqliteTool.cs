@@ -65,12 +65,13 @@ namespace GameClient
         /// </summary>
         /// <param name="sqlQuery"></param>
         /// <returns></returns>
-        public DbDataReader ExecuteQuery(string sqlQuery)
+        public DbDataReader ExecuteQuery(string sqlQuery, params object[] args)
         {
             // A fresh command per query keeps ExecuteCmd's shared command intact; only the latest
             // reader is kept, so the caller closes earlier ones.
             SqliteCommand command = _dbConnection.CreateCommand();
             command.CommandText = sqlQuery;
+            AddParameters(command, args);
             _dbReader = command.ExecuteReader();
             return _dbReader;
         }
@@ -80,12 +81,25 @@ namespace GameClient
         /// </summary>
         /// <param name="sqlQuery"></param>
         /// <returns></returns>
-        public bool ExecuteCmd(string sqlQuery)
+        public bool ExecuteCmd(string sqlQuery, params object[] args)
         {
             _dbCommand.CommandText = sqlQuery;
+            _dbCommand.Parameters.Clear();
+            AddParameters(_dbCommand, args);
             // ExecuteNonQuery returns the affected row count, or -1 for statements that change no
             // rows, so zero affected rows still yields true.
             return _dbCommand.ExecuteNonQuery() >= 0;
+        }
+
+        /// <summary>
+        /// Binds the values to @0, @1, ... in order.
+        /// </summary>
+        private static void AddParameters(SqliteCommand command, object[] args)
+        {
+            for (int i = 0; i < args.Length; ++i)
+            {
+                command.Parameters.AddWithValue("@" + i, args[i]);
+            }
         }
     }
 }

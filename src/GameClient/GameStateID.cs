@@ -1,0 +1,18 @@
+using SLua;
+
+namespace GameClient
+{
+    [DoNotToLua]
+    public enum GameStateID
+    {
+        Init,
+        FirstEnter,
+        CheckRes,
+        GetFileList,
+        CompareFileList,
+        UpdateRes,
+        GetServerInfo,
+        Loading,
+        Playing,
+    }
+}

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using KeraLua;
+
+namespace GamePlugins
+{
+    // The game's native Lua profiler, written in C#: a call/return hook times every Lua function call.
+    public static class LuaProfileDll
+    {
+        class Prof
+        {
+            public Lua L;
+            public LuaHookFunction Hook;// kept here, so the native side's delegate stays alive
+            public Stopwatch Clock = new Stopwatch();
+            public Dictionary<IntPtr, Stack<(string func, long start, bool tail)>> Stacks = new Dictionary<IntPtr, Stack<(string, long, bool)>>();
+            public Dictionary<string, long[]> Stats = new Dictionary<string, long[]>();// function -> calls, ticks
+            public Dictionary<string, string> Names = new Dictionary<string, string>();
+            public Dictionary<string, string> UserData = new Dictionary<string, string>();
+        }
+
+        static Prof P(IntPtr p)
+        {
+            return GameToolDll.Get<Prof>(p);
+        }
+
+        public static IntPtr LuaProfile_Create()
+        {
+            var p = new Prof();
+            p.Hook = (l, ar) => OnHook(p, l, ar);
+            return GameToolDll.NewHandle(p);
+        }
+
+        // Starts a new profile: the timings so far are dropped, the user data is kept.
+        public static void LuaProfile_Start(IntPtr ptr, IntPtr l)
+        {
+            var p = P(ptr);
+            p.L = Lua.FromIntPtr(l);
+            p.Stacks.Clear();
+            p.Stats.Clear();
+            p.Clock.Restart();
+            p.L.SetHook(p.Hook, LuaHookMask.Call | LuaHookMask.Return, 0);
+        }
+
+        public static void LuaProfile_Stop(IntPtr ptr)
+        {
+            var p = P(ptr);
+            p.Clock.Stop();
+            p.L?.SetHook(null, LuaHookMask.Disabled, 0);
+        }
+
+        static void OnHook(Prof p, IntPtr state, IntPtr ar)
+        {
+            // Coroutines made while profiling keep the hook after Stop.
+            if (!p.Clock.IsRunning)
+                return;
+            if (!p.Stacks.TryGetValue(state, out var stack))
+                p.Stacks[state] = stack = new Stack<(string, long, bool)>();
+            long now = p.Clock.ElapsedTicks;
+            var ev = LuaDebug.FromIntPtr(ar).Event;
+            if (ev == LuaHookEvent.Return)
+            {
+                // A tail call returns for the caller it replaced as well.
+                while (stack.Count > 0)
+                {
+                    var e = stack.Pop();
+                    if (!p.Stats.TryGetValue(e.func, out var s))
+                        p.Stats[e.func] = s = new long[2];
+                    s[0]++;
+                    s[1] += now - e.start;
+                    if (!e.tail)
+                        break;
+                }
+                return;
+            }
+            Lua.FromIntPtr(state).GetInfo("nS", ar);
+            var d = LuaDebug.FromIntPtr(ar);
+            // Lua functions are known by where they are defined (a tail call loses the name), C ones by name.
+            string func = d.ShortSource + ":" + d.LineDefined;
+            if (d.What == "C")
+                func = d.Name + " [C]";
+            else if (d.Name != null)
+                p.Names[func] = d.Name;
+            stack.Push((func, p.Clock.ElapsedTicks, ev == LuaHookEvent.TailCall));
+        }
+
+        // Writes the profiled time, the user data and, per function, its calls and total milliseconds.
+        public static void LuaProfile_Save(IntPtr ptr, string filename)
+        {
+            var p = P(ptr);
+            var sb = new StringBuilder("time_ms\t" + p.Clock.ElapsedMilliseconds + "\n");
+            foreach (var u in p.UserData)
+                sb.Append(u.Key + "\t" + u.Value + "\n");
+            sb.Append("\ncalls\ttotal_ms\tfunction\n");
+            foreach (var s in p.Stats.OrderByDescending(s => s.Value[1]))
+                sb.AppendFormat("{0}\t{1:F3}\t{2}{3}\n", s.Value[0], s.Value[1] * 1000.0 / Stopwatch.Frequency, s.Key, p.Names.TryGetValue(s.Key, out var name) ? " " + name : "");
+            File.WriteAllText(filename, sb.ToString());
+        }
+
+        public static void LuaProfile_AddUserData(IntPtr ptr, string key, string value)
+        {
+            P(ptr).UserData[key] = value;
+        }
+
+        public static int LuaProfile_GetProfileTime(IntPtr ptr)
+        {
+            return (int)P(ptr).Clock.ElapsedMilliseconds;
+        }
+    }
+}

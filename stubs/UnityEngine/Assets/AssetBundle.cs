@@ -1,0 +1,139 @@
+// Stand-in for Unity's engine (assets): a bundle file is a zip whose entries load as TextAssets;
+// Resources reads files under Application.dataPath/Resources the same way.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        internal TextAsset(string name, byte[] bytes) { this.name = name; this.bytes = bytes; }
+        public byte[] bytes { get; }
+        public string text => System.Text.Encoding.UTF8.GetString(bytes);
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+    }
+
+    public class AssetBundleCreateRequest : AsyncOperation
+    {
+        public AssetBundle assetBundle { get; internal set; }
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public class AssetBundle : Object
+    {
+        // As in Unity, one file cannot be loaded twice before it is unloaded.
+        static readonly HashSet<string> open = new HashSet<string>();
+        ZipFile zip;
+        string path;
+        readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
+        {
+            var rq = new AssetBundleCreateRequest { assetBundle = Open(path) };
+            EngineHost.Post(rq.Finish);
+            return rq;
+        }
+
+        static AssetBundle Open(string path)
+        {
+            try
+            {
+                path = Path.GetFullPath(path);
+                if (open.Contains(path))
+                {
+                    Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+                    return null;
+                }
+                var z = new ZipFile(path);
+                open.Add(path);
+                return new AssetBundle { zip = z, path = path, name = Path.GetFileName(path) };
+            }
+            catch (Exception)
+            {
+                Debug.LogError("Unable to open archive file: " + path);
+                return null;
+            }
+        }
+
+        // An entry matches by its full name, its file name or its file name without extension.
+        public AssetBundleRequest LoadAssetAsync(string name)
+        {
+            var rq = new AssetBundleRequest();
+            if (zip != null && !(loaded.TryGetValue(name, out var o) && o != null))
+                foreach (ZipEntry e in zip)
+                    if (e.IsFile && (Same(e.Name, name) || Same(Path.GetFileName(e.Name), name) || Same(Path.GetFileNameWithoutExtension(e.Name), name)))
+                    {
+                        var m = new MemoryStream();
+                        using (var s = zip.GetInputStream(e)) s.CopyTo(m);
+                        loaded[name] = new TextAsset(Path.GetFileNameWithoutExtension(e.Name), m.ToArray());
+                        break;
+                    }
+            loaded.TryGetValue(name, out var a);
+            rq.asset = a;
+            EngineHost.Post(rq.Finish);
+            return rq;
+        }
+
+        static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects)
+                foreach (var o in loaded.Values) Destroy(o);
+            loaded.Clear();
+            Close();
+        }
+
+        void Close()
+        {
+            if (zip == null) return;
+            zip.Close();
+            zip = null;
+            open.Remove(path);
+        }
+
+        internal override void OnDestroyInternal() => Close();
+    }
+
+    public static class Resources
+    {
+        // <path> names dataPath/Resources/<path> itself or a file <path>.<any extension>.
+        public static ResourceRequest LoadAsync(string path)
+        {
+            var rq = new ResourceRequest();
+            var full = Path.Combine(Application.dataPath, "Resources", path);
+            var dir = Path.GetDirectoryName(full);
+            if (!File.Exists(full) && Directory.Exists(dir))
+            {
+                var f = Directory.GetFiles(dir, Path.GetFileName(full) + ".*");
+                if (f.Length > 0) full = f[0];
+            }
+            if (File.Exists(full)) rq.asset = new TextAsset(Path.GetFileNameWithoutExtension(full), File.ReadAllBytes(full));
+            EngineHost.Post(rq.Finish);
+            return rq;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            EngineHost.Post(op.Finish);
+            return op;
+        }
+    }
+}
