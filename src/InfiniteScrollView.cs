@@ -282,8 +282,8 @@ public class InfiniteScrollView : MonoBehaviour
 
                     // Grid, content moving left: each pass recycles one full column of
                     // constraintCount views from the front to the back. Then it widens the left
-                    // padding by one view width, so the remaining columns keep their on-screen
-                    // place.
+                    // padding by one view width plus spacing, so the remaining columns keep their
+                    // on-screen place.
                     while ((mContentTran.anchoredPosition.x + mExtentX < -mActiveChildrenList[0].sizeDelta.x))
                     {
                         int maxCount = mGridLayoutGroup.constraintCount;
@@ -296,7 +296,7 @@ public class InfiniteScrollView : MonoBehaviour
 
                         }
 
-                        ChangeExtentX(mActiveChildrenList[0].sizeDelta.x);
+                        ChangeExtentX(mActiveChildrenList[0].sizeDelta.x + mResetInfo.spacingX);
                     }
 
                 }
@@ -335,7 +335,7 @@ public class InfiniteScrollView : MonoBehaviour
                             MoveToPrevious_X(trans);
                         }
 
-                        ChangeExtentX(-mActiveChildrenList[0].sizeDelta.x);
+                        ChangeExtentX(-mActiveChildrenList[0].sizeDelta.x - mResetInfo.spacingX);
                     }
                 }
             }
@@ -477,7 +477,7 @@ public class InfiniteScrollView : MonoBehaviour
                 {
                     RectTransform trans = mActiveChildrenList[0];
                     MoveToNext_X(trans);
-                    ChangeExtentX(trans.sizeDelta.x);
+                    ChangeExtentX(trans.sizeDelta.x + mResetInfo.spacingX);
                 }
             }
             else
@@ -492,7 +492,7 @@ public class InfiniteScrollView : MonoBehaviour
                     int index = mActiveChildrenList.Count - 1;
                     RectTransform trans = mActiveChildrenList[index];
                     MoveToPrevious_X(trans);
-                    ChangeExtentX(-trans.sizeDelta.x);
+                    ChangeExtentX(-trans.sizeDelta.x - mResetInfo.spacingX);
                 }
             }
         }
@@ -780,7 +780,7 @@ public class InfiniteScrollView : MonoBehaviour
         positon.y = actOffset;
         mContentTran.anchoredPosition = positon;
 
-        float firstItemTopOffset = mFirstItemIndex * (mResetInfo.itemSizeDelta.y + mResetInfo.spacingY) + mResetInfo.padding.top;
+        float firstItemTopOffset = mFirstItemIndex * (mResetInfo.itemSizeDelta.y + mResetInfo.spacingY);
 
         // The top padding becomes the distance from the content top to the first shown row:
         // index*(h+sy) + top padding. With index 7, h 50, sy 4 and top 10, that is 388.
@@ -853,7 +853,7 @@ public class InfiniteScrollView : MonoBehaviour
         positon.y = actOffset;
         mContentTran.anchoredPosition = positon;
 
-        float firstItemTopOffset = mFirstItemIndex * (mResetInfo.itemSizeDelta.y + mResetInfo.spacingY) + mResetInfo.padding.top;
+        float firstItemTopOffset = mFirstItemIndex * (mResetInfo.itemSizeDelta.y + mResetInfo.spacingY);
         // 更新扩展量
         ChangeExtentY(firstItemTopOffset);
     }
@@ -930,7 +930,7 @@ public class InfiniteScrollView : MonoBehaviour
         positon.x = -actOffset;
         positon.y = mContentTran.anchoredPosition.y;
         mContentTran.anchoredPosition = positon;
-        float firstItemLeftOffset = mFirstItemIndex * (mResetInfo.itemSizeDelta.x + mResetInfo.spacingX) + mResetInfo.padding.left;
+        float firstItemLeftOffset = mFirstItemIndex * (mResetInfo.itemSizeDelta.x + mResetInfo.spacingX);
 
         // 更新扩展量
         ChangeExtentX(firstItemLeftOffset);

@@ -32,6 +32,23 @@ public class Lua_GameClient_MaterialManager : LuaObject {
 	}
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	[UnityEngine.Scripting.Preserve]
+	static public int Start(IntPtr l) {
+		try {
+			GameClient.MaterialManager self=(GameClient.MaterialManager)checkSelf(l);
+			MaterialDesc a1;
+			checkType(l,2,out a1);
+			ShaderRuleDesc a2;
+			checkType(l,3,out a2);
+			self.Start(a1,a2);
+			pushValue(l,true);
+			return 1;
+		}
+		catch(Exception e) {
+			return error(l,e);
+		}
+	}
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	[UnityEngine.Scripting.Preserve]
 	static public int CreateMaterial(IntPtr l) {
 		try {
 			GameClient.MaterialManager self=(GameClient.MaterialManager)checkSelf(l);
@@ -101,6 +118,7 @@ public class Lua_GameClient_MaterialManager : LuaObject {
 	static public void reg(IntPtr l) {
 		getTypeTable(l,"GameClient.MaterialManager");
 		addMember(l,GetInstance_s);
+		addMember(l,Start);
 		addMember(l,CreateMaterial);
 		addMember(l,FreeMaterial);
 		addMember(l,ApplyRule);

@@ -409,6 +409,7 @@ namespace GameClient
         public int LoadStreamingAssetAsync(string assetPath)
         {
             var info = GetStreamingAssetInfo(assetPath);
+            info.AddRef();
             info.LoadAssetAsync();
 
             _streamingAssetReqId++;
@@ -470,10 +471,6 @@ namespace GameClient
             return 0;
         }
 
-        /// <summary>
-        /// A reference is added only when the info is first created for a path, not when an
-        /// existing one is returned.
-        /// </summary>
         public StreamingAssetInfo GetStreamingAssetInfo(string assetPath)
         {
             StreamingAssetInfo assetInfo = null;
@@ -484,7 +481,6 @@ namespace GameClient
 
             assetInfo = new StreamingAssetInfo(assetPath);
             _streamingAssetInfoDict.Add(assetPath, assetInfo);
-            assetInfo.AddRef();
             return assetInfo;
         }
         
@@ -521,9 +517,8 @@ namespace GameClient
                 iter.Value.DebugInfo(builder);
             }
             
-            // FileMode.CreateNew throws an IOException if asset_debug.txt already exists. The
-            // relative path resolves against the process working directory.
-            FileStream fs = new FileStream("asset_debug.txt", FileMode.CreateNew);
+            // The relative path resolves against the process working directory.
+            FileStream fs = new FileStream("asset_debug.txt", FileMode.Create);
             StreamWriter s = new StreamWriter(fs);
             s.Write(builder.ToString());
             s.Flush();

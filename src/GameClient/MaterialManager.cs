@@ -69,8 +69,6 @@ namespace GameClient
             priority = item._priority;
             slot = item._slot;
 
-            // The pool key is the requested name, but FreeMaterial uses material.name. The two
-            // match only when the instance's name equals the template name.
             List<Material> list = null;
             if (_materialPool.TryGetValue(name, out list))
             {
@@ -96,7 +94,7 @@ namespace GameClient
             }
 
             List<Material> list = null;
-            if (_materialPool.TryGetValue(material.name, out list))
+            if (_materialPool.TryGetValue(material.name.Replace("(Clone)", string.Empty), out list))
             {
                 // Shader rule state is cleared before pooling, so a reused material starts without
                 // it.

@@ -410,6 +410,7 @@ namespace GameClient
         {
             // Reads from an in-memory copy of the archive; the caller disposes the ZipFile.
             ZipFile file = new ZipFile(new MemoryStream(zipData));
+            file.Password = psw;
             return file;
         }
 

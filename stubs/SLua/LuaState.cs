@@ -52,6 +52,7 @@ namespace SLua
         {
             lua.Encoding = Encoding.UTF8;
             main = this;
+            GC.SuppressFinalize(lua); // lua_close from the finalizer would call freed callbacks at exit
             LuaObject.init(lua);
         }
 

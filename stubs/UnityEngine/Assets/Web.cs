@@ -59,6 +59,8 @@ namespace UnityEngine.Networking
         internal byte[] body;
         internal long length = -1, received;
         volatile bool aborted;
+        // Unity sets no per-host connection cap (.NET's default is 2).
+        static UnityWebRequest() { ServicePointManager.DefaultConnectionLimit = 16; }
 
         public string url { get; set; }
         public DownloadHandler downloadHandler { get; set; }

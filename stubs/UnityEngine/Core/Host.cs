@@ -51,6 +51,7 @@ namespace UnityEngine
             foreach (var c in coroutines.ToArray()) if (c.Ready()) Step(c);
             foreach (var b in bs) if (b.started && b.live) Message(b, "LateUpdate");
             Guard(BeforeRender);
+            foreach (var b in bs) if (b.live && b.GetComponent<Camera>() is Camera cam && cam.isActiveAndEnabled) Render(b, cam);
             foreach (var b in bs) if (b.live) Message(b, "OnGUI");
             foreach (var c in coroutines.ToArray()) if (!c.done && c.wait is WaitForEndOfFrame) Step(c);
             for (List<(Object o, float t)> due; (due = destroys.Where(d => d.t <= Time.time).ToList()).Count > 0;)
@@ -108,6 +109,15 @@ namespace UnityEngine
         public static void ApplicationQuit() => Broadcast("OnApplicationQuit");
         public static void LowMemory() => Application.RaiseLowMemory();
         static void Broadcast(string m, params object[] args) { foreach (var b in behaviours.ToArray()) if (!b.destroyed && b.go.activeInHierarchy) Message(b, m, args); }
+
+        // A camera's scripts get OnPreRender, then OnRenderImage(the camera's image, its target texture).
+        static void Render(MonoBehaviour b, Camera c)
+        {
+            Message(b, "OnPreRender");
+            var m = b.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            try { m?.Invoke(b, new object[] { new RenderTexture(Screen.width, Screen.height, 24), c.targetTexture }); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        }
 
         static void Guard(Action a) { try { a?.Invoke(); } catch (Exception e) { Debug.LogException(e); } }
 
