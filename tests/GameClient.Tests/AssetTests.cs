@@ -27,15 +27,9 @@ namespace GameClient.Tests
         }
 
         // What AppDelegate does for the asset manager: started, updated every frame, coroutines on a component.
-        public static void Reset(string config = null)
-        {
-            TestGame.Reset(config);
-            typeof(AssetBundleInfo).GetProperty("AssetBundleNum").SetValue(null, 0);
-        }
-
         public static AssetManager Start(string config = null)
         {
-            Reset(config);
+            TestGame.Reset(config);
             AppInterface.StartCoroutine = new GameObject("app").AddComponent<AssetDriver>().StartCoroutine;
             AssetManager.Instance.Start();
             return AssetManager.Instance;
@@ -78,7 +72,7 @@ namespace GameClient.Tests
             using (var server = new TestServer())
             {
                 server.Add("/info", "{\"info\": \"1\", \"version_url\": \"" + server.Url + "\", \"res_url\": \"" + server.Url + "\"}");
-                AssetKit.Reset("{\"ScriptRawMode\": \"true\", \"ScriptRawPath\": \"Scripts\", \"DitchID\": \"7\", \"RootUrl\": \"" + server.Url + "info\"}");
+                TestGame.Reset("{\"ScriptRawMode\": \"true\", \"ScriptRawPath\": \"Scripts\", \"DitchID\": \"7\", \"RootUrl\": \"" + server.Url + "info\"}");
                 AssetKit.Bundle("s_dep.ab", "d");
                 AssetKit.Bundle("s_ui.ab", "hello");
                 TestGame.WriteFile(Path.Combine(TestGame.DataPath, "Scripts/main.lua"), Encoding.UTF8.GetBytes(

@@ -143,20 +143,13 @@ namespace GameClient.Tests
                 Launch(server, Update);
                 EngineHost.InternetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
                 var texts = new HashSet<string>();
-                try
-                {
-                    Assert.True(TestGame.RunUntil(() => GameObject.Find("InitLoadingView/Tips") != null, 3000));
-                    Assert.Contains("1.00M", GameObject.Find("InitLoadingView/Tips/Text").GetComponent<Text>().text);
-                    TestGame.RunUntil(() => false, 10);
-                    Assert.False(In("UpdateResState"));
-                    PointerInput.Click(new Vector2(ok ? 496 : 784, 268));
-                    var fill = GameObject.Find("InitLoadingView/Bar/Fill").GetComponent<RectTransform>();
-                    Assert.Equal(ok, TestGame.RunUntil(() => { texts.Add(GameObject.Find("InitLoadingView/Text").GetComponent<Text>().text + "|" + fill.anchorMax.x); return In("LoadingState"); }, 600));
-                }
-                finally
-                {
-                    EngineHost.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-                }
+                Assert.True(TestGame.RunUntil(() => GameObject.Find("InitLoadingView/Tips") != null, 3000));
+                Assert.Contains("1.00M", GameObject.Find("InitLoadingView/Tips/Text").GetComponent<Text>().text);
+                TestGame.RunUntil(() => false, 10);
+                Assert.False(In("UpdateResState"));
+                PointerInput.Click(new Vector2(ok ? 496 : 784, 268));
+                var fill = GameObject.Find("InitLoadingView/Bar/Fill").GetComponent<RectTransform>();
+                Assert.Equal(ok, TestGame.RunUntil(() => { texts.Add(GameObject.Find("InitLoadingView/Text").GetComponent<Text>().text + "|" + fill.anchorMax.x); return In("LoadingState"); }, 600));
                 Assert.Equal(!ok, EngineHost.QuitRequested);
                 Assert.Equal(ok, File.Exists(P("m.ab")));
                 if (ok) Assert.Contains("正在更新资源 1.00M/1.00M|1", texts);
@@ -177,14 +170,7 @@ namespace GameClient.Tests
                 typeof(InitialState).GetField("FirstUrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.Url + "first");
                 Launch(server, ", \"AppVersion\": \"1.0\"");
                 EngineHost.Platform = RuntimePlatform.IPhonePlayer;
-                try
-                {
-                    Assert.True(TestGame.RunUntil(() => In("FirstEnterState")));
-                }
-                finally
-                {
-                    EngineHost.Platform = RuntimePlatform.LinuxPlayer;
-                }
+                Assert.True(TestGame.RunUntil(() => In("FirstEnterState")));
                 Assert.StartsWith("/first?channel=7&time=", server.Requests[0]);
                 Assert.Equal(custom, GameConfig.GetClientConfig("CustomResMode", null));
             }

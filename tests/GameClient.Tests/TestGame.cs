@@ -45,6 +45,9 @@ namespace GameClient.Tests
             }
             typeof(AssetTask).GetField("_runningNum", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
             AssetTask.SetMaxTaskNum(10);
+            typeof(AssetBundleInfo).GetProperty("AssetBundleNum").SetValue(null, 0);
+            CloudVoiceIM.CloudVoiceImInterface.eventQueue.Clear();
+            CloudVoiceIM.EventListenerManager.UnInit();
             foreach (string dir in new[] { DataPath, PersistentPath })
             {
                 if (Directory.Exists(dir)) Directory.Delete(dir, true);

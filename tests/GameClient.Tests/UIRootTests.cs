@@ -80,27 +80,19 @@ namespace GameClient.Tests
         [InlineData(640, 360, 1280, 720, 1)]
         public void UISizeAndScaleFactorFollowTheScreen(int w, int h, float uiW, float uiH, float factor)
         {
+            TestGame.Reset();
             EngineHost.ScreenWidth = w;
             EngineHost.ScreenHeight = h;
-            try
-            {
-                TestGame.Reset();
-                UIManager.GetInstance().Start();
-                Canvas.ForceUpdateCanvases();
-                UIManager.GetInstance().GetFullScreenUISize(out float width, out float height);
-                UIManager.GetInstance().GetUIScaleFactor(out float f);
-                Assert.Equal(uiW, width, 3);
-                Assert.Equal(uiH, height, 3);
-                Assert.Equal(factor, f, 3);
-                var root = (RectTransform)UIManager.GetInstance().GetCamera().transform.Find("_UIRoot");
-                Assert.Equal(uiW, root.rect.width, 3);
-                Assert.Equal(uiH, root.rect.height, 3);
-            }
-            finally
-            {
-                EngineHost.ScreenWidth = 1280;
-                EngineHost.ScreenHeight = 720;
-            }
+            UIManager.GetInstance().Start();
+            Canvas.ForceUpdateCanvases();
+            UIManager.GetInstance().GetFullScreenUISize(out float width, out float height);
+            UIManager.GetInstance().GetUIScaleFactor(out float f);
+            Assert.Equal(uiW, width, 3);
+            Assert.Equal(uiH, height, 3);
+            Assert.Equal(factor, f, 3);
+            var root = (RectTransform)UIManager.GetInstance().GetCamera().transform.Find("_UIRoot");
+            Assert.Equal(uiW, root.rect.width, 3);
+            Assert.Equal(uiH, root.rect.height, 3);
         }
     }
 }

@@ -11,8 +11,6 @@ namespace GameClient.Tests
     {
         static TestServer Play(string start)
         {
-            CloudVoiceImInterface.eventQueue.Clear();
-            EventListenerManager.UnInit();
             return NetTests.Play("vm = GameClient.VoiceManager.GetInstance()\ncb = {}\nfunction M.CloudVoiceCallback(s) cb[#cb + 1] = s end\n" +
                 "function M.Start()\n" + start + "\n  M.started = true\nend");
         }

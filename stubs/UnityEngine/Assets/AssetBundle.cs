@@ -90,6 +90,9 @@ namespace UnityEngine
             return rq;
         }
 
+        // Host only (EngineHost.Reset): every bundle file may be loaded again.
+        internal static void ForgetAll() => open.Clear();
+
         static bool Same(string a, string b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
 
         public void Unload(bool unloadAllLoadedObjects)

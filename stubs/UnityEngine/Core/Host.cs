@@ -92,6 +92,11 @@ namespace UnityEngine
             Time.time = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1;
             Application.targetFrameRate = -1;
             Debug.unityLogger.logEnabled = true;
+            Platform = RuntimePlatform.LinuxPlayer;
+            InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            ScreenWidth = 1280; ScreenHeight = 720;
+            Application.ClearLowMemory();
+            AssetBundle.ForgetAll();
         }
 
         static void DestroyAll() { foreach (var g in objects.ToArray()) if (g.tr.par is null) DestroyNow(g); }
@@ -327,6 +332,7 @@ namespace UnityEngine
         }
 
         internal static void RaiseLowMemory() => lowMemory?.Invoke();
+        internal static void ClearLowMemory() => lowMemory = null;
         internal static void RaiseLog(string condition, string stack, LogType type)
         {
             if (EngineHost.IsMainThread) logMessageReceived?.Invoke(condition, stack, type);
