@@ -46,7 +46,7 @@ namespace DG.Tweening
 
         internal static void Play(Tween t)
         {
-            if (!runner) runner = new GameObject("[DOTween]") { hideFlags = HideFlags.HideAndDontSave }.AddComponent<TweenRunner>();
+            if (!runner) runner = new GameObject("[DOTween]").AddComponent<TweenRunner>();
             if (!tweens.Contains(t)) tweens.Add(t);
         }
 
@@ -137,34 +137,16 @@ namespace DG.Tweening.Core
             return Restart(newDuration);
         }
 
-        public TweenerCore<T1, T2, TPlugOptions> SetOptions(bool snapping) => SetOptions(AxisConstraint.None, snapping);
-
-        // Kept in plugOptions (vector and rotation tweens); the float, int and Color tweens have none.
-        public TweenerCore<T1, T2, TPlugOptions> SetOptions(AxisConstraint axisConstraint, bool snapping)
-        {
-            plugOptions = (TPlugOptions)((IPlugOptions)plugOptions).With(axisConstraint, snapping);
-            return this;
-        }
+        // Options are not applied here.
+        public TweenerCore<T1, T2, TPlugOptions> SetOptions(bool snapping) => this;
+        public TweenerCore<T1, T2, TPlugOptions> SetOptions(AxisConstraint axisConstraint, bool snapping) => this;
     }
 }
 
 namespace DG.Tweening.Plugins.Options
 {
-    interface IPlugOptions { object With(AxisConstraint axisConstraint, bool snapping); }
-
     public struct NoOptions { }
 
-    public struct VectorOptions : IPlugOptions
-    {
-        public AxisConstraint axisConstraint;
-        public bool snapping;
-        object IPlugOptions.With(AxisConstraint a, bool s) => new VectorOptions { axisConstraint = a, snapping = s };
-    }
-
-    public struct QuaternionOptions : IPlugOptions
-    {
-        public AxisConstraint axisConstraint;
-        public bool snapping;
-        object IPlugOptions.With(AxisConstraint a, bool s) => new QuaternionOptions { axisConstraint = a, snapping = s };
-    }
+    public struct VectorOptions { }
+    public struct QuaternionOptions { }
 }

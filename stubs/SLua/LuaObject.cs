@@ -201,8 +201,6 @@ return B";
             }
         }
 
-        public static void pushEnum(IntPtr l, int e) => S(l).PushInteger(e);
-
         // One userdata per live object (a weak cache in Lua), with its type's metatable or the plain one.
         static void pushObj(Lua s, object o)
         {
@@ -360,15 +358,6 @@ return B";
             checkType(l, p, out v);
             if (op > 0) s.Pop(2);
             return op;
-        }
-
-        // True when the argc arguments from `from` on are exactly `types`.
-        public static bool matchType(IntPtr l, int argc, int from, params Type[] types)
-        {
-            if (argc - from + 1 != types.Length) return false;
-            for (int i = 0; i < types.Length; i++)
-                if (to(l, from + i, types[i], true) == Bad) return false;
-            return true;
         }
 
         // Registration: getTypeTable pushes the type's record, addMember fills it, createTypeMetatable

@@ -55,13 +55,9 @@ namespace UnityEngine
         public int GetInt(int id) => (int)Get<float>(id);
         public int GetInt(string name) => GetInt(Id(name));
         public void SetColor(int id, Color value) => props[id] = value;
-        public void SetColor(string name, Color value) => SetColor(Id(name), value);
         public Color GetColor(int id) => Get<Color>(id);
-        public Color GetColor(string name) => GetColor(Id(name));
         public void SetVector(int id, Vector4 value) => props[id] = value;
-        public void SetVector(string name, Vector4 value) => SetVector(Id(name), value);
         public Vector4 GetVector(int id) => Get<Vector4>(id);
-        public Vector4 GetVector(string name) => GetVector(Id(name));
         public void SetVectorArray(string name, Vector4[] values) => props[Id(name)] = values.Clone();
         public Vector4[] GetVectorArray(string name) => Get<Vector4[]>(Id(name));
         public void SetTexture(int id, Texture value) => props[id] = value;

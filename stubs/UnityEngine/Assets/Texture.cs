@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (rendering): textures and sprites keep their sizes and bytes; nothing is drawn.
+// Stand-in for Unity's engine (rendering): textures and sprites keep their sizes; nothing is drawn.
 namespace UnityEngine
 {
     public class Texture : Object
@@ -10,17 +10,15 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         static Texture2D white, black;
-        byte[] data;
 
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
         public static Texture2D whiteTexture => white == null ? white = new Texture2D(4, 4) : white;
         public static Texture2D blackTexture => black == null ? black = new Texture2D(4, 4) : black;
 
-        // Keeps the bytes; a PNG's size is read from its IHDR header (big-endian, bytes 16-23).
+        // A PNG's size is read from its IHDR header (big-endian, bytes 16-23).
         public bool LoadImage(byte[] data)
         {
-            this.data = data;
             bool png = data != null && data.Length > 23 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G';
             if (png) { width = BE(data, 16); height = BE(data, 20); }
             return png;
@@ -44,10 +42,7 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Rect textureRect => rect;
-        public Vector2 pivot { get; private set; }
 
-        // pivot is given normalised and kept in pixels, as Unity does.
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-            => new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
     }
 }

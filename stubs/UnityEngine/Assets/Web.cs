@@ -25,7 +25,6 @@ namespace UnityEngine
         public override bool keepWaiting => !rq.isDone;
         public bool isDone => rq.isDone;
         public string error => rq.error;
-        public float progress => rq.isDone ? 1 : rq.length > 0 ? (float)rq.received / rq.length : 0;
         public byte[] bytes => rq.downloadHandler.data;
         public string text => rq.downloadHandler.text;
         public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
@@ -48,16 +47,12 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UnityWebRequest : IDisposable
     {
         internal string method = "GET", contentType;
         internal byte[] body;
-        internal long length = -1, received;
         volatile bool aborted;
         // Unity sets no per-host connection cap (.NET's default is 2).
         static UnityWebRequest() { ServicePointManager.DefaultConnectionLimit = 16; }
@@ -70,7 +65,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation Send()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             new Thread(() => Run(op)) { IsBackground = true }.Start();
             return op;
         }
@@ -108,7 +103,7 @@ namespace UnityEngine.Networking
                 }
                 using (s)
                 {
-                    if (len >= 0) EngineHost.Post(() => { length = len; if (!aborted) downloadHandler?.ReceiveContentLength((int)len); });
+                    if (len >= 0) EngineHost.Post(() => { if (!aborted) downloadHandler?.ReceiveContentLength((int)len); });
                     int size = downloadHandler?.buffer?.Length > 0 ? downloadHandler.buffer.Length : 65536;
                     while (!aborted)
                     {
@@ -140,7 +135,6 @@ namespace UnityEngine.Networking
         {
             var dh = downloadHandler;
             if (aborted || dh == null) return;
-            received += n;
             if (dh.buffer != null) { Buffer.BlockCopy(c, 0, dh.buffer, 0, n); c = dh.buffer; }
             if (!dh.ReceiveData(c, n)) aborted = true;
         }

@@ -4,8 +4,6 @@ namespace UnityEngine.AI
     public struct NavMeshHit
     {
         public Vector3 position { get; set; }
-        public float distance { get; set; }
-        public bool hit { get; set; }
     }
 
     public sealed class NavMeshPath
@@ -23,8 +21,8 @@ namespace UnityEngine.AI
         {
             var d = Mathf.Abs(sourcePosition.y);
             var ok = d <= maxDistance;
-            hit = ok ? new NavMeshHit { position = new Vector3(sourcePosition.x, 0, sourcePosition.z), distance = d, hit = true }
-                     : new NavMeshHit { position = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity), distance = float.PositiveInfinity };
+            hit = ok ? new NavMeshHit { position = new Vector3(sourcePosition.x, 0, sourcePosition.z) }
+                     : new NavMeshHit { position = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity) };
             return ok;
         }
 

@@ -64,10 +64,8 @@ namespace UnityEngine
     public struct LayerMask
     {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        int m;
-        public int value { get => m; set => m = value; }
-        public static implicit operator int(LayerMask mask) => mask.m;
-        public static implicit operator LayerMask(int v) => new LayerMask { m = v };
+        public int value;
+        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string layerName) => Array.IndexOf(names, layerName);
     }
 
@@ -87,7 +85,6 @@ namespace UnityEngine
     public static class GUI
     {
         public static Color color { get; set; } = Color.white;
-        public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
     }
 

@@ -17,11 +17,11 @@ namespace UnityEngine
         }
 
         // Copies the hierarchy without waking it; returns the map from originals to copies.
-        internal static Dictionary<object, object> CloneGameObject(GameObject src, Transform parent)
+        internal static Dictionary<object, object> CloneGameObject(GameObject src)
         {
             var map = new Dictionary<object, object>(new RefEq());
             var pairs = new List<Component>();
-            Build(src, parent, map, pairs);
+            Build(src, null, map, pairs);
             foreach (var c in pairs) CopyFields(c, map[c], map);
             return map;
         }

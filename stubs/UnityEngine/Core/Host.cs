@@ -67,7 +67,7 @@ namespace UnityEngine
             inFrame = false;
         }
 
-        // Runs frames until Application.Quit (then OnApplicationQuit and teardown) or frameLimit frames (0: no limit).
+        // Runs frames until Application.Quit or frameLimit frames (0: no limit), then OnApplicationQuit and teardown.
         public static void Run(int frameLimit, bool paced)
         {
             var clock = Stopwatch.StartNew();
@@ -78,7 +78,8 @@ namespace UnityEngine
                 var ahead = Time.unscaledTime - start - clock.Elapsed.TotalSeconds;
                 if (paced && ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
-            if (QuitRequested) { ApplicationQuit(); DestroyAll(); }
+            // The player ends as Unity's does: the scripts hear OnApplicationQuit, then every object goes.
+            ApplicationQuit(); DestroyAll();
         }
 
         // Destroys every object and clears the loop's state, time, frame rate and log switch (for tests).
@@ -232,8 +233,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int frame;
@@ -274,33 +273,23 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        Action<AsyncOperation> done;
         public bool isDone { get; private set; }
-        public float progress { get; internal set; }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
-        // A handler added after completion runs at once.
-        public event Action<AsyncOperation> completed { add { if (isDone) value(this); else done += value; } remove => done -= value; }
         // Main thread only.
         internal void Finish()
         {
             if (isDone) return;
             isDone = true;
-            progress = 1;
-            done?.Invoke(this);
         }
     }
 
     public static class Time
     {
-        static readonly Stopwatch clock = Stopwatch.StartNew();
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 1f / 60;
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; } = 1f / 60;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
     }
 
     public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -322,14 +311,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability => EngineHost.InternetReachability;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
         public static void Quit() => EngineHost.Quit();
-
-        // Hands the URL to the desktop (xdg-open) when there is one.
-        public static void OpenURL(string url)
-        {
-            var tool = (Environment.GetEnvironmentVariable("PATH") ?? "").Split(':').Select(d => Path.Combine(d, "xdg-open")).FirstOrDefault(File.Exists);
-            if (tool == null) { Debug.Log("OpenURL: " + url); return; }
-            Process.Start(new ProcessStartInfo(tool) { Arguments = "\"" + url.Replace("\"", "%22") + "\"", UseShellExecute = false });
-        }
 
         internal static void RaiseLowMemory() => lowMemory?.Invoke();
         internal static void ClearLowMemory() => lowMemory = null;

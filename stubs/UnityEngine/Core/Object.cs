@@ -15,8 +15,6 @@ namespace UnityEngine
         string nm = "";
         internal virtual Object NameOwner => this;
         public string name { get => NameOwner.nm; set => NameOwner.nm = value; }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => id;
         public override int GetHashCode() => id;
         public override bool Equals(object o) => o is Object x ? this == x : o == null && !Alive(this);
         public override string ToString() => $"{name} ({GetType().FullName})";
@@ -27,8 +25,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float t) { if (Alive(obj)) EngineHost.destroys.Add((obj, Time.time + t)); }
-        public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => EngineHost.DestroyNow(obj);
         // No scene is ever unloaded here, so every object already survives.
         public static void DontDestroyOnLoad(Object target) { }
 
@@ -40,18 +36,9 @@ namespace UnityEngine
         }
         internal virtual void OnDestroyInternal() { }
 
-        public static Object Instantiate(Object original) => Clone(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, (position, rotation));
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, false, (position, rotation));
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, (position, rotation));
 
-        static Object Clone(Object original, Transform parent, bool worldStays, (Vector3, Quaternion)? pose)
+        public static Object Instantiate(Object original)
         {
             if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -61,12 +48,9 @@ namespace UnityEngine
                 c.name = original.name + "(Clone)";
                 return c;
             }
-            var map = Cloner.CloneGameObject(srcGo, parent);
+            var map = Cloner.CloneGameObject(srcGo);
             var go = (GameObject)map[srcGo];
             go.name = srcGo.name + "(Clone)";
-            if (parent != null) go.tr.ParentChanged(srcGo.tr.par, false);
-            if (pose is (Vector3 p, Quaternion r)) { go.transform.position = p; go.transform.rotation = r; }
-            else if (worldStays) { go.transform.position = srcGo.transform.position; go.transform.rotation = srcGo.transform.rotation; }
             if (go.activeInHierarchy) go.Activate();
             return (Object)map[original];
         }
@@ -76,7 +60,6 @@ namespace UnityEngine
             EngineHost.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray<Object>();
     }
 
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public sealed class GameObject : Object
@@ -100,7 +83,6 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components) : this(null, name) { foreach (var t in components) AddComponent(t); }
 
         public Transform transform => tr;
-        public GameObject gameObject => this;
         public bool activeSelf => self;
         public bool activeInHierarchy => self && !dying && !destroyed && (tr.parent is null || tr.parent.go.activeInHierarchy);
 
@@ -135,7 +117,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                foreach (var t in new[] { r.m_Type0, r.m_Type1 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(type, true);
             if (c is Transform nt) { tr.ReplaceWith(nt); return nt; }
@@ -153,7 +135,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component[] GetComponents(Type type) => comps.Where(type.IsInstanceOfType).ToArray();
         public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 
         IEnumerable<GameObject> Below(bool inactive)
@@ -209,15 +190,11 @@ namespace UnityEngine
         internal override Object NameOwner => (Object)go ?? this;
         public GameObject gameObject => go;
         public Transform transform => go?.tr;
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -238,10 +215,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
-
-        public Coroutine StartCoroutine(IEnumerator routine) => Begin(routine, null);
-        Coroutine Begin(IEnumerator routine, string methodName)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!go.activeInHierarchy)
@@ -249,17 +223,13 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = this, root = routine, method = methodName };
+            var c = new Coroutine { owner = this };
             c.stack.Push(routine);
             EngineHost.coroutines.Add(c);
             EngineHost.Step(c);
             return c;
         }
-        public Coroutine StartCoroutine(string methodName, object value = null) =>
-            Begin((IEnumerator)EngineHost.Method(GetType(), methodName).Invoke(this, value == null ? new object[0] : new[] { value }), methodName);
         public void StopCoroutine(Coroutine routine) { if (routine?.owner == this) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Mine()) if (c.root == routine) c.done = true; }
-        public void StopCoroutine(string methodName) { foreach (var c in Mine()) if (c.method == methodName) c.done = true; }
         public void StopAllCoroutines() { foreach (var c in Mine()) c.done = true; }
         IEnumerable<Coroutine> Mine() => EngineHost.coroutines.Where(c => c.owner == (object)this);
     }

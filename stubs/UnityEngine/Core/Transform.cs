@@ -14,7 +14,6 @@ namespace UnityEngine
         protected Transform() { }
 
         public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
 
         public Matrix4x4 localToWorldMatrix => par is null ? Matrix4x4.TRS(lp, lr, ls) : par.localToWorldMatrix * Matrix4x4.TRS(lp, lr, ls);
@@ -26,7 +25,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get => par is null ? lr : par.rotation * lr;
-            set => localRotation = par is null ? value : Quaternion.Inverse(par.rotation) * value;
+            set => lr = par is null ? value : Quaternion.Inverse(par.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => par is null ? ls : Vector3.Scale(par.lossyScale, ls);
@@ -35,7 +34,6 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint3x4(p);
         public Vector3 InverseTransformPoint(Vector3 p) => localToWorldMatrix.inverse.MultiplyPoint3x4(p);
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
 
         public Transform parent { get => par; set => SetParent(value); }
@@ -87,7 +85,6 @@ namespace UnityEngine
         }
         public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
 
         // AddComponent of a Transform subtype: the new transform takes this one's place, parent, children and local values.
         internal void ReplaceWith(Transform t)

@@ -28,12 +28,10 @@ namespace UnityEngine
         public float scaleFactor { get => isRootCanvas ? scale : rootCanvas.scaleFactor; set { scale = value; UpdateRoot(); } }
         public int sortingOrder { get => isRootCanvas || overrideSorting ? order : Of(transform.parent).sortingOrder; set => order = value; }
         public bool overrideSorting { get; set; }
-        public bool pixelPerfect { get; set; }
         public bool isRootCanvas => Of(transform.parent) == null;
         public Canvas rootCanvas { get { var c = this; for (var p = Of(transform.parent); p != null; p = Of(p.transform.parent)) c = p; return c; } }
 
         public static void ForceUpdateCanvases() => CanvasUpdateRegistry.PerformUpdate();
-        public static Material GetDefaultCanvasMaterial() => Graphic.defaultGraphicMaterial;
 
         // Nearest enabled canvas at or above t.
         internal static Canvas Of(Transform t)
@@ -81,17 +79,13 @@ namespace UnityEngine
     public sealed class CanvasRenderer : Component
     {
         Material[] mats = new Material[1];
-        Color c = Color.white;
         public bool cull { get; set; }
         public int materialCount { get => mats.Length; set => Array.Resize(ref mats, value); }
         public void SetMaterial(Material material, int index) => mats[index] = material;
-        public Material GetMaterial(int index = 0) => index < mats.Length ? mats[index] : null;
         public Texture texture { get; private set; }
         public Texture alphaTexture { get; private set; }
         public void SetTexture(Texture texture) => this.texture = texture;
         public void SetAlphaTexture(Texture texture) => alphaTexture = texture;
-        public void SetColor(Color color) => c = color;
-        public Color GetColor() => c;
         Mesh mesh;
         public void SetMesh(Mesh mesh) => this.mesh = mesh;
         public Mesh GetMesh() => mesh;
@@ -100,8 +94,6 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour, ICanvasRaycastFilter
     {
-        public float alpha { get; set; } = 1;
-        public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
         public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => blocksRaycasts;
@@ -150,25 +142,19 @@ namespace UnityEngine.UI
     public class CanvasScaler : UIBehaviour
     {
         public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
         ScaleMode sm;
-        ScreenMatchMode mm;
         Vector2 res = new Vector2(800, 600);
-        float match, sf = 1;
+        float match;
         public ScaleMode uiScaleMode { get => sm; set { sm = value; U(); } }
-        public ScreenMatchMode screenMatchMode { get => mm; set { mm = value; U(); } }
         public Vector2 referenceResolution { get => res; set { res = value; U(); } }
         public float matchWidthOrHeight { get => match; set { match = value; U(); } }
-        public float scaleFactor { get => sf; set { sf = value; U(); } }
         void U() => GetComponent<Canvas>()?.UpdateRoot();
         protected override void OnEnable() => U();
 
         internal float Compute()
         {
-            if (sm != ScaleMode.ScaleWithScreenSize) return sf;
+            if (sm != ScaleMode.ScaleWithScreenSize) return 1;
             float w = Screen.width / res.x, h = Screen.height / res.y;
-            if (mm == ScreenMatchMode.Expand) return Math.Min(w, h);
-            if (mm == ScreenMatchMode.Shrink) return Math.Max(w, h);
             return (float)Math.Pow(2, Mathf.Lerp((float)Math.Log(w, 2), (float)Math.Log(h, 2), match));
         }
     }
@@ -222,7 +208,7 @@ namespace UnityEngine.UI
                 RectTransformUtility.ScreenPointToWorldPointInRectangle(g.rectTransform, sp, cam, out var wp);
                 hits.Add(new RaycastResult
                 {
-                    gameObject = g.gameObject, module = this, depth = n, screenPosition = sp, worldPosition = wp,
+                    gameObject = g.gameObject, module = this, depth = n,
                     distance = cam != null ? Vector3.Dot(wp - cam.transform.position, cam.transform.forward) : 0,
                     sortingOrder = c.sortingOrder
                 });

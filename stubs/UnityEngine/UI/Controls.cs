@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI: Selectable, Button, InputField, ScrollRect, Mask, RectMask2D.
+// Stand-in for Unity's UI: Selectable, Button, InputField, ScrollRect, RectMask2D.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -25,11 +25,9 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
         public Text textComponent { get; set; }
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public int selectionAnchorPosition { get; set; }
         public int selectionFocusPosition { get; set; }
         public int caretPosition { get => selectionFocusPosition; set => selectionAnchorPosition = selectionFocusPosition = Mathf.Clamp(value, 0, m_Text.Length); }
@@ -51,33 +49,11 @@ namespace UnityEngine.UI
         public void MoveTextEnd(bool shift) { selectionFocusPosition = m_Text.Length; if (!shift) selectionAnchorPosition = m_Text.Length; }
     }
 
-    public class Mask : UIBehaviour, ICanvasRaycastFilter
-    {
-        public bool showMaskGraphic { get; set; } = true;
-        public RectTransform rectTransform => transform as RectTransform;
-        public Graphic graphic => GetComponent<Graphic>();
-        public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => !isActiveAndEnabled || RectTransformUtility.RectangleContainsScreenPoint(rectTransform, sp, eventCamera);
-    }
-
     // Clips nothing visibly; blocks raycasts outside its rect, as Unity does.
     [RequireComponent(typeof(RectTransform))]
     public class RectMask2D : UIBehaviour, ICanvasRaycastFilter
     {
         public RectTransform rectTransform => transform as RectTransform;
-
-        // The rect in the space of its canvas.
-        public Rect canvasRect
-        {
-            get
-            {
-                var c = Canvas.Of(transform);
-                var w = new Vector3[4];
-                rectTransform.GetWorldCorners(w);
-                Vector3 a = w[0], b = w[2];
-                if (c != null) { a = c.transform.InverseTransformPoint(a); b = c.transform.InverseTransformPoint(b); }
-                return Rect.MinMaxRect(a.x, a.y, b.x, b.y);
-            }
-        }
 
         public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => !isActiveAndEnabled || RectTransformUtility.RectangleContainsScreenPoint(rectTransform, sp, eventCamera);
     }
@@ -86,7 +62,7 @@ namespace UnityEngine.UI
     // at them when Clamped); LateUpdate tracks velocity, runs inertia and the elastic return, and
     // raises onValueChanged when the content or view moved.
     [RequireComponent(typeof(RectTransform))]
-    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
+    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -98,7 +74,6 @@ namespace UnityEngine.UI
         public float elasticity { get; set; } = 0.1f;
         public bool inertia { get; set; } = true;
         public float decelerationRate { get; set; } = 0.135f;
-        public float scrollSensitivity { get; set; } = 1;
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
         public Vector2 velocity { get; set; }
 
@@ -130,8 +105,6 @@ namespace UnityEngine.UI
             var v = velocity; v[a] = 0; velocity = v;
             UpdateBounds();
         }
-
-        public void StopMovement() => velocity = Vector2.zero;
 
         // View and content bounds in the view's space; content smaller than the view is widened around its pivot.
         void UpdateBounds()
@@ -198,19 +171,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnEndDrag(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) dragging = false; }
-
-        public virtual void OnScroll(PointerEventData data)
-        {
-            if (!IsActive() || content == null) return;
-            UpdateBounds();
-            var d = data.scrollDelta;
-            d.y *= -1;
-            if (vertical && !horizontal) { if (Mathf.Abs(d.x) > Mathf.Abs(d.y)) d.y = d.x; d.x = 0; }
-            if (horizontal && !vertical) { if (Mathf.Abs(d.y) > Mathf.Abs(d.x)) d.x = d.y; d.y = 0; }
-            var pos = content.anchoredPosition + d * scrollSensitivity;
-            if (movementType == MovementType.Clamped) pos += CalculateOffset(pos - content.anchoredPosition);
-            SetContentAnchoredPosition(pos);
-        }
 
         protected virtual void LateUpdate()
         {

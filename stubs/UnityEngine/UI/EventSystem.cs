@@ -22,12 +22,10 @@ namespace UnityEngine.EventSystems
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
-        protected EventSystem eventSystem;
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
@@ -35,9 +33,7 @@ namespace UnityEngine.EventSystems
         public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
-        public Vector2 scrollDelta { get; set; }
         public InputButton button { get; set; }
         public bool dragging { get; set; }
         public bool eligibleForClick { get; set; }
@@ -57,8 +53,6 @@ namespace UnityEngine.EventSystems
         public float index;
         public int depth;
         public int sortingOrder;
-        public Vector3 worldPosition;
-        public Vector2 screenPosition;
     }
 
     public abstract class BaseRaycaster : UIBehaviour
@@ -125,7 +119,6 @@ namespace UnityEngine.EventSystems
         public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag(P(d));
         public static readonly EventFunction<IDragHandler> dragHandler = (h, d) => h.OnDrag(P(d));
         public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, d) => h.OnEndDrag(P(d));
-        public static readonly EventFunction<IScrollHandler> scrollHandler = (h, d) => h.OnScroll(P(d));
 
         static List<T> Handlers<T>(GameObject go) where T : IEventSystemHandler
         {
@@ -192,7 +185,6 @@ namespace UnityEngine.EventSystems
         public static void Move(Vector2 screenPosition)
         {
             if (e == null) return;
-            e.delta = screenPosition - e.position;
             e.position = screenPosition;
             Raycast(screenPosition, out var hit);
             e.pointerCurrentRaycast = hit;
@@ -237,13 +229,6 @@ namespace UnityEngine.EventSystems
             EngineHost.RunFrame();
             for (int i = 1; i <= steps; i++) { Move(Vector2.Lerp(from, to, (float)i / steps)); EngineHost.RunFrame(); }
             Up(to);
-        }
-
-        public static void Scroll(Vector2 screenPosition, Vector2 scrollDelta)
-        {
-            var go = Raycast(screenPosition, out var hit);
-            var pe = new PointerEventData(EventSystem.current) { position = screenPosition, scrollDelta = scrollDelta, pointerCurrentRaycast = hit };
-            ExecuteEvents.ExecuteHierarchy(go, pe, ExecuteEvents.scrollHandler);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI: UIVertex, VertexHelper, Graphic, MaskableGraphic, Image, RawImage, mesh effects, DataUtility.
+// Stand-in for Unity's UI: UIVertex, VertexHelper, Graphic, MaskableGraphic, Image, mesh effects, DataUtility.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -8,11 +8,9 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
-        public Vector3 normal;
-        public Vector4 tangent;
         public Color32 color;
-        public Vector2 uv0, uv1, uv2, uv3;
-        public static UIVertex simpleVert = new UIVertex { normal = Vector3.back, tangent = new Vector4(1, 0, 0, -1), color = Color.white };
+        public Vector2 uv0;
+        public static UIVertex simpleVert = new UIVertex { color = Color.white };
     }
 }
 
@@ -51,16 +49,7 @@ namespace UnityEngine.UI
             v.Add(u);
         }
         public void AddTriangle(int idx0, int idx1, int idx2) { ix.Add(idx0); ix.Add(idx1); ix.Add(idx2); }
-        public void PopulateUIVertex(ref UIVertex vertex, int i) => vertex = v[i];
         public void SetUIVertex(UIVertex vertex, int i) => v[i] = vertex;
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            int n = v.Count;
-            v.AddRange(verts);
-            AddTriangle(n, n + 1, n + 2);
-            AddTriangle(n + 2, n + 3, n);
-        }
-        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices) { v.AddRange(verts); ix.AddRange(indices); }
         public void AddUIVertexTriangleStream(List<UIVertex> verts)
         {
             for (int i = 0; i < verts.Count; i++) { ix.Add(v.Count); v.Add(verts[i]); }
@@ -106,7 +95,7 @@ namespace UnityEngine.UI
         [SerializeField] protected Material m_Material;
         [SerializeField] Color m_Color = Color.white;
         [System.NonSerialized] bool vertsDirty, matDirty;
-        [System.NonSerialized] UnityAction onLayout, onVerts, onMat;
+        [System.NonSerialized] UnityAction onVerts;
 
         public virtual Color color { get => m_Color; set { if (m_Color == value) return; m_Color = value; SetVerticesDirty(); } }
         public virtual bool raycastTarget { get; set; } = true;
@@ -120,7 +109,7 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => transform as RectTransform;
 
         public virtual void SetAllDirty() { SetLayoutDirty(); SetVerticesDirty(); SetMaterialDirty(); }
-        public virtual void SetLayoutDirty() { if (IsActive()) onLayout?.Invoke(); }
+        public virtual void SetLayoutDirty() { }
         public virtual void SetVerticesDirty()
         {
             if (!IsActive()) return;
@@ -133,14 +122,9 @@ namespace UnityEngine.UI
             if (!IsActive()) return;
             matDirty = true;
             CanvasUpdateRegistry.Register(this);
-            onMat?.Invoke();
         }
-        public void RegisterDirtyLayoutCallback(UnityAction action) => onLayout += action;
-        public void UnregisterDirtyLayoutCallback(UnityAction action) => onLayout -= action;
         public void RegisterDirtyVerticesCallback(UnityAction action) => onVerts += action;
         public void UnregisterDirtyVerticesCallback(UnityAction action) => onVerts -= action;
-        public void RegisterDirtyMaterialCallback(UnityAction action) => onMat += action;
-        public void UnregisterDirtyMaterialCallback(UnityAction action) => onMat -= action;
 
         protected override void OnEnable() => SetAllDirty();
         protected override void OnDisable() => canvasRenderer.Clear();
@@ -215,28 +199,15 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-        public bool maskable { get; set; } = true;
-    }
+    public abstract class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic, ICanvasRaycastFilter, ILayoutElement
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         [SerializeField] Sprite m_Sprite;
-        [SerializeField] Type m_Type;
-        [SerializeField] float m_FillAmount = 1;
-        [SerializeField] bool m_PreserveAspect;
         [System.NonSerialized] Sprite m_OverrideSprite;
 
         public Sprite sprite { get => m_Sprite; set { if (m_Sprite == value) return; m_Sprite = value; SetAllDirty(); } }
         public Sprite overrideSprite { get => m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; set { m_OverrideSprite = value; SetAllDirty(); } }
-        public Type type { get => m_Type; set { m_Type = value; SetVerticesDirty(); } }
-        public float fillAmount { get => m_FillAmount; set { m_FillAmount = Mathf.Clamp01(value); SetVerticesDirty(); } }
-        public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
-        public int fillOrigin { get; set; }
-        public bool preserveAspect { get => m_PreserveAspect; set { m_PreserveAspect = value; SetVerticesDirty(); } }
         public float alphaHitTestMinimumThreshold { get; set; }
         public float pixelsPerUnit => 1;
         public virtual float preferredWidth => overrideSprite != null ? overrideSprite.rect.width / pixelsPerUnit : 0;
@@ -254,45 +225,14 @@ namespace UnityEngine.UI
         // No pixels are read here: a threshold above 1 blocks every hit, any other lets it through.
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) => alphaHitTestMinimumThreshold <= 1;
 
-        // One quad over the rect with the sprite's UVs (preserveAspect fits it; Filled horizontal or
-        // vertical cuts it by fillAmount from fillOrigin).
+        // One quad over the rect with the sprite's UVs.
         protected override void OnPopulateMesh(VertexHelper vh)
         {
             var s = overrideSprite;
             if (s == null) { base.OnPopulateMesh(vh); return; }
             var r = GetPixelAdjustedRect();
-            if (m_PreserveAspect && s.rect.height > 0 && r.height > 0)
-            {
-                float ra = s.rect.width / s.rect.height, pv;
-                if (ra > r.width / r.height) { pv = r.height - r.width / ra; r.y += pv * rectTransform.pivot.y; r.height -= pv; }
-                else { pv = r.width - r.height * ra; r.x += pv * rectTransform.pivot.x; r.width -= pv; }
-            }
-            var o = DataUtility.GetOuterUV(s);
-            float[] v = { r.xMin, r.yMin, r.xMax, r.yMax }, uv = { o.x, o.y, o.z, o.w };
-            if (m_Type == Type.Filled && fillMethod <= FillMethod.Vertical)
-            {
-                int a = (int)fillMethod, lo = fillOrigin == 0 ? a : a + 2, hi = fillOrigin == 0 ? a + 2 : a;
-                v[hi] = v[lo] + (v[hi] - v[lo]) * m_FillAmount;
-                uv[hi] = uv[lo] + (uv[hi] - uv[lo]) * m_FillAmount;
-            }
             vh.Clear();
-            AddQuad(vh, new Vector4(v[0], v[1], v[2], v[3]), color, new Vector4(uv[0], uv[1], uv[2], uv[3]));
-        }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        [SerializeField] Texture m_Texture;
-        [SerializeField] Rect m_UVRect = new Rect(0, 0, 1, 1);
-        public Texture texture { get => m_Texture; set { if (m_Texture == value) return; m_Texture = value; SetAllDirty(); } }
-        public Rect uvRect { get => m_UVRect; set { m_UVRect = value; SetVerticesDirty(); } }
-        public override Texture mainTexture => m_Texture != null ? m_Texture : material != null && material.mainTexture != null ? material.mainTexture : s_WhiteTexture;
-
-        protected override void OnPopulateMesh(VertexHelper vh)
-        {
-            var r = GetPixelAdjustedRect();
-            vh.Clear();
-            AddQuad(vh, new Vector4(r.xMin, r.yMin, r.xMax, r.yMax), color, new Vector4(m_UVRect.xMin, m_UVRect.yMin, m_UVRect.xMax, m_UVRect.yMax));
+            AddQuad(vh, new Vector4(r.xMin, r.yMin, r.xMax, r.yMax), color, DataUtility.GetOuterUV(s));
         }
     }
 }

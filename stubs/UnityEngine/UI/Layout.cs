@@ -179,8 +179,6 @@ namespace UnityEngine.UI
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) =>
             Run(layoutRoot.GetComponentsInChildren<UIBehaviour>().Where(b => b is LayoutGroup || b is ContentSizeFitter));
 
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
-
         internal static void Run(IEnumerable<UIBehaviour> items)
         {
             foreach (var b in items.Where(b => b != null && b.IsActive()).OrderByDescending(b => Depth(b.transform)).ThenBy(b => b is LayoutGroup).ToArray())

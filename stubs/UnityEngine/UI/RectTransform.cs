@@ -25,17 +25,6 @@ namespace UnityEngine
         public Vector2 sizeDelta { get => sd; set { if (sd != value) Change(() => sd = value); } }
         public Vector2 pivot { get => pv; set { if (pv != value) Change(() => pv = value); } }
 
-        public Vector2 offsetMin
-        {
-            get => anchoredPosition - Vector2.Scale(sd, pv);
-            set { var o = value - offsetMin; sizeDelta = sd - o; anchoredPosition += Vector2.Scale(o, Vector2.one - pv); }
-        }
-        public Vector2 offsetMax
-        {
-            get => anchoredPosition + Vector2.Scale(sd, Vector2.one - pv);
-            set { var o = value - offsetMax; sizeDelta = sd + o; anchoredPosition += Vector2.Scale(o, pv); }
-        }
-
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
             int a = (int)axis;
@@ -137,7 +126,5 @@ namespace UnityEngine
 
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam) =>
             ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var p) && rect.rect.Contains(p);
-
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => cam != null ? (Vector2)cam.WorldToScreenPoint(worldPoint) : (Vector2)worldPoint;
     }
 }

@@ -29,11 +29,11 @@ namespace UnityEngine
         }
     }
 
-    public struct UICharInfo { public Vector2 cursorPos; public float charWidth; }
-    public struct UILineInfo { public int startCharIdx; public int height; public float topY; public float leading; }
+    public struct UICharInfo { public Vector2 cursorPos; }
+    public struct UILineInfo { public int height; }
 
     // Every character (newlines too, with no width) is one quad, fontSize wide and high, on lines
-    // fontSize * lineSpacing apart; lines break only at '\n'. The block is placed in the rect by the
+    // fontSize apart; lines break only at '\n'. The block is placed in the rect by the
     // alignment. Positions are in pixels (units times the canvas scale factor) relative to the pivot;
     // characters hold one more entry, the cursor after the last character.
     public sealed class TextGenerator
@@ -42,30 +42,25 @@ namespace UnityEngine
         readonly List<UICharInfo> ch = new List<UICharInfo>();
         readonly List<UILineInfo> ln = new List<UILineInfo>();
         public IList<UIVertex> verts => v;
-        public IList<UICharInfo> characters => ch;
-        public IList<UILineInfo> lines => ln;
-        public int characterCount => ch.Count;
-        public int lineCount => ln.Count;
         public UICharInfo[] GetCharactersArray() => ch.ToArray();
         public UILineInfo[] GetLinesArray() => ln.ToArray();
 
-        internal void Populate(string s, Rect r, int fontSize, float lineSpacing, TextAnchor a, Color32 color, float ppu)
+        internal void Populate(string s, Rect r, int fontSize, TextAnchor a, Color32 color, float ppu)
         {
             v.Clear(); ch.Clear(); ln.Clear();
-            float em = fontSize * ppu, lh = em * lineSpacing, x = 0, y = 0;
+            float em = fontSize * ppu, lh = em, x = 0, y = 0;
             var rows = s.Split('\n');
             float top = r.yMax * ppu - (r.height * ppu - rows.Length * lh) * ((int)a / 3) * 0.5f;
-            int idx = 0;
             for (int i = 0; i < rows.Length; i++)
             {
                 y = top - i * lh;
                 x = r.xMin * ppu + (r.width * ppu - rows[i].Length * em) * ((int)a % 3) * 0.5f;
-                ln.Add(new UILineInfo { startCharIdx = idx, height = (int)lh, topY = y });
+                ln.Add(new UILineInfo { height = (int)lh });
                 int n = rows[i].Length + (i < rows.Length - 1 ? 1 : 0);
-                for (int k = 0; k < n; k++, idx++)
+                for (int k = 0; k < n; k++)
                 {
                     float w = k < rows[i].Length ? em : 0;
-                    ch.Add(new UICharInfo { cursorPos = new Vector2(x, y), charWidth = w });
+                    ch.Add(new UICharInfo { cursorPos = new Vector2(x, y) });
                     Add(x, y, color); Add(x + w, y, color); Add(x + w, y - em, color); Add(x, y - em, color);
                     x += w;
                 }
@@ -90,14 +85,12 @@ namespace UnityEngine.UI
         [SerializeField] Font m_Font;
         [SerializeField] protected string m_Text = "";
         [SerializeField] int m_FontSize = 14;
-        [SerializeField] float m_LineSpacing = 1;
         [SerializeField] TextAnchor m_Alignment;
         [NonSerialized] TextGenerator gen;
 
         public Font font { get => m_Font; set { if (m_Font == value) return; m_Font = value; SetAllDirty(); } }
         public virtual string text { get => m_Text; set { value = value ?? ""; if (m_Text == value) return; m_Text = value; SetVerticesDirty(); SetLayoutDirty(); } }
         public int fontSize { get => m_FontSize; set { m_FontSize = value; SetVerticesDirty(); SetLayoutDirty(); } }
-        public float lineSpacing { get => m_LineSpacing; set { m_LineSpacing = value; SetVerticesDirty(); SetLayoutDirty(); } }
         public TextAnchor alignment { get => m_Alignment; set { m_Alignment = value; SetVerticesDirty(); } }
         public FontStyle fontStyle { get; set; }
         public TextGenerator cachedTextGenerator => gen ?? (gen = new TextGenerator());
@@ -105,7 +98,7 @@ namespace UnityEngine.UI
 
         string[] Rows => m_Text.Split('\n');
         public virtual float preferredWidth { get { int m = 0; foreach (var r in Rows) m = Math.Max(m, r.Length); return m * m_FontSize; } }
-        public virtual float preferredHeight => Rows.Length * m_FontSize * m_LineSpacing;
+        public virtual float preferredHeight => Rows.Length * m_FontSize;
 
         public override Texture mainTexture => m_Font != null && m_Font.material.mainTexture != null ? m_Font.material.mainTexture
             : material != null && material.mainTexture != null ? material.mainTexture : s_WhiteTexture;
@@ -126,7 +119,7 @@ namespace UnityEngine.UI
             if (m_Font != null) m_Font.RequestCharactersInTexture(m_Text, m_FontSize, fontStyle);
             float ppu = pixelsPerUnit;
             var g = cachedTextGenerator;
-            g.Populate(m_Text, rectTransform.rect, m_FontSize, m_LineSpacing, m_Alignment, color, ppu);
+            g.Populate(m_Text, rectTransform.rect, m_FontSize, m_Alignment, color, ppu);
             vh.Clear();
             for (int i = 0; i < g.verts.Count; i++)
             {

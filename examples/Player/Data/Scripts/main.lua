@@ -7,6 +7,7 @@ function main.Init() print("main.Init") end
 function main.Preload() return 1 end
 function main.UpdatePreload() return 1 end
 function main.Start() print("main.Start") end
+function main.OnQuit() print("main.OnQuit") end
 
 function main.Update()
     frames = frames + 1
