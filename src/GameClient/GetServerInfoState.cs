@@ -85,6 +85,7 @@ namespace GameClient
             if (ret == false)
             {
                 Debug.LogError("GetServerInfoState: Parse ServerConfig Error!");
+                OnHttpGetFail("Parse Error");
                 return;
             }
             string info;

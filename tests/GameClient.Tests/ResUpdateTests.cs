@@ -89,7 +89,7 @@ namespace GameClient.Tests
                 GameConfig.AddServerConfig("old", "x");
                 TestGame.RunUntil(() => false, 1);
                 EngineHost.SendNativeMessage("GameClient", "OnNativeMessage", "SyncDitchID#9");
-                foreach (string reply in new[] { "{\"info\": \"0\"}", null })
+                foreach (string reply in new[] { "{\"info\": \"0\"}", "not json", null })
                 {
                     Assert.True(TestGame.RunUntil(() => GameObject.Find("InitMsgBox/Panel/OK") != null));
                     if (reply != null) server.Add("/info", reply); else Serve(server, ", \"extra\": \"e\"");
@@ -98,10 +98,10 @@ namespace GameClient.Tests
                 }
                 Assert.True(TestGame.RunUntil(() => In("CheckResState")));
                 var q = server.Requests.Select(r => r.Split('?', '&')).ToList();
-                Assert.Equal(3, q.Count);
-                Assert.Equal(new[] { "/info", "channel=9" }, q[2].Take(2));
-                var md5 = System.Security.Cryptography.MD5.Create().ComputeHash(B("channel=9&" + q[2][2] + "k"));
-                Assert.Equal("ticket=" + BitConverter.ToString(md5).Replace("-", "").ToLower(), q[2][3]);
+                Assert.Equal(4, q.Count);
+                Assert.Equal(new[] { "/info", "channel=9" }, q[3].Take(2));
+                var md5 = System.Security.Cryptography.MD5.Create().ComputeHash(B("channel=9&" + q[3][2] + "k"));
+                Assert.Equal("ticket=" + BitConverter.ToString(md5).Replace("-", "").ToLower(), q[3][3]);
                 Assert.Equal(new[] { "", "e", "1" }, new[] { "old", "extra", "info" }.Select(GameConfig.GetServerConfig));
             }
         }
