@@ -71,7 +71,7 @@ namespace GameClient.Tests
         {
             using (var server = new TestServer())
             {
-                server.Add("/info", "{\"info\": \"1\", \"version_url\": \"" + server.Url + "\", \"res_url\": \"" + server.Url + "\"}");
+                server.AddServerInfo();
                 TestGame.Reset("{\"ScriptRawMode\": \"true\", \"ScriptRawPath\": \"Scripts\", \"DitchID\": \"7\", \"RootUrl\": \"" + server.Url + "info\"}");
                 AssetKit.Bundle("s_dep.ab", "d");
                 AssetKit.Bundle("s_ui.ab", "hello");

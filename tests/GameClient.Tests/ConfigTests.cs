@@ -11,7 +11,7 @@ namespace GameClient.Tests
         {
             using (var server = new TestServer())
             {
-                ResUpdateTests.Serve(server, ", \"extra\": \"e\"");
+                server.AddServerInfo(", \"extra\": \"e\"");
                 for (int run = 0; run < 2; ++run)
                 {
                     ResUpdateTests.Launch(server, ", \"ResRawMode\": \"true\", \"AppVersion\": \"1.0\", \"Flag\": \"TRUE\", \"N\": \"12\", \"Bad\": \"x\"", run > 0);

@@ -15,7 +15,7 @@ namespace GameClient.Tests
         internal static TestServer Play(string lua)
         {
             var web = new TestServer();
-            web.Add("/info", "{\"info\": \"1\", \"version_url\": \"" + web.Url + "\", \"res_url\": \"" + web.Url + "\"}");
+            web.AddServerInfo();
             TestGame.Reset("{\"ResRawMode\": \"true\", \"ScriptRawMode\": \"true\", \"ScriptRawPath\": \"S\", \"DitchID\": \"7\", \"RootUrl\": \"" + web.Url + "info\"}");
             TestGame.WriteFile(Path.Combine(TestGame.DataPath, "S/main.lua"), Encoding.UTF8.GetBytes("M = {Init = function() end, Preload = function() return 1 end,\n" +
                 "UpdatePreload = function() return 1 end, Start = function() end, Update = function() end}\n" + lua + "\nreturn M"));

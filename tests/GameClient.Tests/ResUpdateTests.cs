@@ -24,10 +24,6 @@ namespace GameClient.Tests
         internal static bool In(string state) { lock (Log) return Log.Contains("GameClient " + state + " Enter!"); }
         static string P(string path) { return Path.Combine(TestGame.PersistentPath, path); }
         static string S(string path) { return Path.Combine(TestGame.StreamingPath, "android/" + path); }
-        internal static void Serve(TestServer server, string info = "")
-        {
-            server.Add("/info", "{\"info\": \"1\", \"version_url\": \"" + server.Url + "\", \"res_url\": \"" + server.Url + "\"" + info + "}");
-        }
 
         // Starts the game with the built-in file list; keep carries the persistent files over, as a restart does.
         internal static void Launch(TestServer server, string config, bool keep = false)
@@ -46,7 +42,7 @@ namespace GameClient.Tests
         {
             using (var server = new TestServer())
             {
-                Serve(server);
+                server.AddServerInfo();
                 server.Add("/android/version", "2");
                 server.Files["/android/filelist_2.db"] = List("a.ab|a.ab|2|" + Crc("AA") + "|3", "b.ab|sub/b.ab|3|" + Crc("BBB") + "|2",
                     "c.ab|c.ab|3|" + Crc("CCC") + "|0", "bad.ab|bad.ab|1|1|1", "low.ab|low.ab|1|1|0", "a.ab|x.ab|1|1|5");
@@ -92,7 +88,7 @@ namespace GameClient.Tests
                 foreach (string reply in new[] { "{\"info\": \"0\"}", "not json", null })
                 {
                     Assert.True(TestGame.RunUntil(() => GameObject.Find("InitMsgBox/Panel/OK") != null));
-                    if (reply != null) server.Add("/info", reply); else Serve(server, ", \"extra\": \"e\"");
+                    if (reply != null) server.Add("/info", reply); else server.AddServerInfo(", \"extra\": \"e\"");
                     PointerInput.Click(new Vector2(640, 268));
                     TestGame.RunUntil(() => false, 2);
                 }
@@ -115,7 +111,7 @@ namespace GameClient.Tests
         {
             using (var server = new TestServer())
             {
-                Serve(server);
+                server.AddServerInfo();
                 if (version != null) server.Add("/android/version", version);
                 if (list != null) server.Add("/android/filelist_3.db", list);
                 Launch(server, Update);
@@ -135,7 +131,7 @@ namespace GameClient.Tests
         {
             using (var server = new TestServer())
             {
-                Serve(server);
+                server.AddServerInfo();
                 server.Add("/android/version", "2");
                 string mb = new string('m', 1 << 20);
                 server.Files["/android/filelist_2.db"] = List("m.ab|m.ab|" + mb.Length + "|" + Crc(mb) + "|0");
@@ -164,7 +160,7 @@ namespace GameClient.Tests
         {
             using (var server = new TestServer())
             {
-                Serve(server);
+                server.AddServerInfo();
                 if (reply != null) server.Add("/first", reply);
                 // FirstUrl is the game manager's fixed address: point it at this machine.
                 typeof(InitialState).GetField("FirstUrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, server.Url + "first");

@@ -28,7 +28,7 @@ namespace GameClient.Tests
 
         public static LuaState Start(string body, bool bundle = false)
         {
-            Server.Add("/info", "{\"info\": \"1\", \"version_url\": \"" + Server.Url + "\", \"res_url\": \"" + Server.Url + "\"}");
+            Server.AddServerInfo();
             TestGame.Reset("{\"LogEnable\": \"true\", \"DitchID\": \"7\", \"ScriptRawPath\": \"Scripts\", \"ScriptRawMode\": \"" + !bundle + "\", \"RootUrl\": \"" + Server.Url + "info\"}");
             var files = new Dictionary<string, byte[]>
             {

@@ -12,7 +12,7 @@ namespace GameClient.Tests
         {
             using (var server = new TestServer())
             {
-                server.Add("/info", "{\"info\": \"1\", \"version_url\": \"" + server.Url + "\", \"res_url\": \"" + server.Url + "\"}");
+                server.AddServerInfo();
                 TestGame.Reset("{\"LogEnable\": \"true\", \"ResRawMode\": \"true\", \"ScriptRawMode\": \"true\", \"ScriptRawPath\": \"Scripts\", \"DitchID\": \"7\", \"RootUrl\": \"" + server.Url + "info\"}");
                 TestGame.WriteFile(Path.Combine(TestGame.DataPath, "Scripts/main.lua"), System.Text.Encoding.UTF8.GetBytes(
                     "started, updates = 0, 0\n" +

@@ -109,6 +109,15 @@ namespace GameClient.Tests
             lock (Files) Files[path] = Encoding.UTF8.GetBytes(text);
         }
 
+        /// <summary>
+        /// The game manager's server-info reply at /info, pointing the version and file URLs here;
+        /// extra holds further JSON members.
+        /// </summary>
+        public void AddServerInfo(string extra = "")
+        {
+            Add("/info", "{\"info\": \"1\", \"version_url\": \"" + Url + "\", \"res_url\": \"" + Url + "\"" + extra + "}");
+        }
+
         private void Serve()
         {
             while (_listener.IsListening)
