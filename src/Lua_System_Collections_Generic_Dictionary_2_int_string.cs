@@ -127,7 +127,7 @@ public class Lua_System_Collections_Generic_Dictionary_2_int_string : LuaObject 
 	}
 	[UnityEngine.Scripting.Preserve]
 	static public void reg(IntPtr l) {
-		getTypeTable(l,"System.Collections.Generic.Dictionary_int_string");
+		getTypeTable(l,"DictIntStr");
 		addMember(l,Add);
 		addMember(l,Remove);
 		addMember(l,Clear);

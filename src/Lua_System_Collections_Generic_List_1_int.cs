@@ -125,7 +125,7 @@ public class Lua_System_Collections_Generic_List_1_int : LuaObject {
 	}
 	[UnityEngine.Scripting.Preserve]
 	static public void reg(IntPtr l) {
-		getTypeTable(l,"System.Collections.Generic.List_int");
+		getTypeTable(l,"ListInt");
 		addMember(l,Add);
 		addMember(l,Remove);
 		addMember(l,Clear);

@@ -20,7 +20,7 @@ public class Lua_System_String : LuaObject {
 	}
 	[UnityEngine.Scripting.Preserve]
 	static public void reg(IntPtr l) {
-		getTypeTable(l,"System.String");
+		getTypeTable(l,"String");
 		createTypeMetatable(l,constructor, typeof(System.String));
 	}
 }

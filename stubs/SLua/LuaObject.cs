@@ -1,6 +1,7 @@
 // Stand-in for the SLua runtime: the glue between C# and Lua used by the generated bindings (values,
 // objects as userdata, type tables, delegates made from Lua functions).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
@@ -22,8 +23,19 @@ namespace SLua
 local C = ...
 local function chk(ok, ...) if ok then return ... end error((...), 2) end
 local function W(f) return function(...) return chk(f(...)) end end
-local gc, str, get = W(C.gc), W(C.str), W(C.load)
-local B = {W = W, cache = setmetatable({}, {__mode = 'v'}), mt0 = {__gc = gc, __tostring = str, __cs = true}}
+local gc, str, get, idx, call, log = W(C.gc), W(C.str), W(C.load), W(C.index), W(C.call), W(C.log)
+function print(...)
+  local t = table.pack(...)
+  for i = 1, t.n do t[i] = tostring(t[i]) end
+  log(table.concat(t, '\t'))
+end
+-- Objects of types with no binding, and arrays: members, the indexer and the count by reflection.
+local mt0 = {__gc = gc, __tostring = str, __cs = true, __len = W(C.len), __index = function(u, k)
+  local v, m = idx(u, k)
+  if m then return function(self, ...) return call(self, k, ...) end end
+  return v
+end}
+local B = {W = W, cache = setmetatable({}, {__mode = 'v'}), mt0 = mt0}
 function B.tb(e) return debug.traceback(tostring(e), 2) end
 table.insert(package.searchers, 2, function(n)
   local s = get(n)
@@ -104,6 +116,10 @@ return B";
             s.PushCFunction(tramp(gc)); s.SetField(-2, "gc");
             s.PushCFunction(tramp(str)); s.SetField(-2, "str");
             s.PushCFunction(tramp(load)); s.SetField(-2, "load");
+            s.PushCFunction(tramp(index)); s.SetField(-2, "index");
+            s.PushCFunction(tramp(call)); s.SetField(-2, "call");
+            s.PushCFunction(tramp(len)); s.SetField(-2, "len");
+            s.PushCFunction(tramp(log)); s.SetField(-2, "log");
             s.Call(1, 1);
             boot = s.Ref(LuaRegistry.Index);
             ErrorHandler = refB(s, "tb");
@@ -123,7 +139,7 @@ return B";
         // Every C# function given to Lua goes through here: an exception becomes false + message.
         static KFunction tramp(LuaCSFunction f)
         {
-            KFunction k = l => { try { return f(l); } catch (Exception e) { return error(l, e); } };
+            KFunction k = l => { try { return f(l); } catch (Exception e) { return error(l, (e as TargetInvocationException)?.InnerException ?? e); } };
             keep.Add(k);
             return k;
         }
@@ -162,6 +178,66 @@ return B";
             pushValue(l, true);
             pushValue(l, b);
             return 2;
+        }
+
+        // A string key names a public field, property (its value) or method (nil, true); any other key,
+        // or a name no member has, goes to the indexer: an array's, or the one whose parameter fits.
+        static int index(IntPtr l)
+        {
+            var o = checkSelf(l);
+            var s = S(l);
+            var t = o.GetType();
+            var m = s.Type(2) != LuaType.String ? null : t.GetMember(s.ToString(2, false), BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(x => x is FieldInfo || x is MethodInfo || x is PropertyInfo p && p.GetIndexParameters().Length == 0);
+            object r = m is FieldInfo f ? f.GetValue(o) : (m as PropertyInfo)?.GetValue(o);
+            if (m == null && o is Array a)
+            {
+                var i = to(l, 2, typeof(int));
+                if (i != Bad) r = a.GetValue((int)i);
+            }
+            else if (m == null)
+            {
+                var ix = t.GetProperties(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(p => p.GetIndexParameters().Length == 1 && to(l, 2, p.GetIndexParameters()[0].ParameterType, true) != Bad);
+                if (ix != null) r = ix.GetValue(o, new[] { to(l, 2, ix.GetIndexParameters()[0].ParameterType) });
+            }
+            pushValue(l, true);
+            pushValue(l, r);
+            if (!(m is MethodInfo)) return 2;
+            pushValue(l, true);
+            return 3;
+        }
+
+        // Calls the public method named by argument 2 whose parameters fit the arguments from 3 on.
+        static int call(IntPtr l)
+        {
+            var o = checkSelf(l);
+            var s = S(l);
+            var k = s.ToString(2, false);
+            int n = s.GetTop() - 2;
+            var m = o.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == k
+                && x.GetParameters().Length == n && x.GetParameters().Select((p, i) => to(l, i + 3, p.ParameterType, true) != Bad).All(b => b));
+            if (m == null) throw new ArgumentException($"no method {k} takes these {n} arguments");
+            var r = m.Invoke(o, m.GetParameters().Select((p, i) => to(l, i + 3, p.ParameterType)).ToArray());
+            pushValue(l, true);
+            if (m.ReturnType == typeof(void)) return 1;
+            pushValue(l, r);
+            return 2;
+        }
+
+        static int len(IntPtr l)
+        {
+            if (!(checkSelf(l) is ICollection c)) throw new ArgumentException("attempt to get length of a userdata value");
+            pushValue(l, true);
+            pushValue(l, c.Count);
+            return 2;
+        }
+
+        // SLua prints through the engine's log.
+        static int log(IntPtr l)
+        {
+            UnityEngine.Debug.Log(S(l).ToString(1, false));
+            pushValue(l, true);
+            return 1;
         }
 
         // Protected call of the function above the error handler pushed at top + 1.

@@ -19,7 +19,7 @@ function M.Run(ui, model, particle)
   dm._getFileListRetryCount = 4
   am:InitDependency('a.ab', {'b.ab', 'c.ab'})
   dm:SetFileFinishCallback(function(name, ok) finished = name .. tostring(ok) end)
-  local list = System.Collections.Generic.List_int()
+  local list = ListInt()
   list:Add(5) list[0] = list[0] + 1
   local w, h = GameClient.UIManager.GetInstance():GetFullScreenUISize()
   return table.concat({GameClient.FileUtils.CombinePath('a', 'b'), GameClient.GameConstants.DitchIDKey, dm._getFileListRetryCount,
@@ -43,6 +43,15 @@ end");
             Assert.Equal(new[] { "b.ab", "c.ab" }, Singleton<AssetManager>.Instance.GetDependency("a.ab"));
             typeof(ResDownloadMgr).GetMethod("OnDownloadFinish", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dm, new object[] { "d.ab", true });
             Assert.Equal("d.abtrue", lua.doString("return finished"));
+        }
+
+        [Fact]
+        public void ScriptReadsValuesOfUnboundTypesAndArraysByReflection()
+        {
+            var lua = LuaGame.Start("");
+            Assert.Equal("b 1 true 12 正在获取服务器信息 1280.0", lua.doString(@"local ok, d = GameClient.JsonConverter.ParseJson('{""a"": ""b""}')
+local w = GameClient.GameConstants.LoadingWords
+return table.concat({d.a, d.Count, tostring(d:ContainsKey('a')), #w, w[1], GameClient.UIManager.ResolutionSize.x}, ' ')"));
         }
 
         [Fact]

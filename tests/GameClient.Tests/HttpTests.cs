@@ -28,5 +28,15 @@ namespace GameClient.Tests
             Assert.Equal("héllo", Encoding.UTF8.GetString(bytes));
             Assert.Equal("héllo", text);
         }
+
+        [Fact]
+        public void ScriptPostsAFormItBuilt()
+        {
+            var lua = LuaGame.Start("");
+            lua.doString("local f = UnityEngine.WWWForm() f:AddField('a', '1') f:AddField('b', 'x y')\n" +
+                "GameClient.HttpRequest.CreatePostRequest('" + LuaGame.Server.Url + "echo', f, function(s) got = s end, function(e) got = e end)");
+            Assert.True(TestGame.RunUntil(() => lua.doString("return got") != null));
+            Assert.Equal("a=1&b=x%20y", lua.doString("return got"));
+        }
     }
 }

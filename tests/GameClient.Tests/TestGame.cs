@@ -82,8 +82,8 @@ namespace GameClient.Tests
     }
 
     /// <summary>
-    /// A loopback HTTP server answering each path from a map of path to body; an unknown path gets
-    /// 404. Requests are recorded with their query strings.
+    /// A loopback HTTP server answering each path from a map of path to body, /echo with the request's
+    /// body; an unknown path gets 404. Requests are recorded with their query strings.
     /// </summary>
     public sealed class TestServer : IDisposable
     {
@@ -129,6 +129,7 @@ namespace GameClient.Tests
                 {
                     Requests.Add(ctx.Request.Url.PathAndQuery);
                     Files.TryGetValue(ctx.Request.Url.AbsolutePath, out body);
+                    if (ctx.Request.Url.AbsolutePath == "/echo") body = new BinaryReader(ctx.Request.InputStream).ReadBytes((int)ctx.Request.ContentLength64);
                 }
                 ctx.Response.StatusCode = body != null ? 200 : 404;
                 if (body != null) ctx.Response.OutputStream.Write(body, 0, body.Length);
