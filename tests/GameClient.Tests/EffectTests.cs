@@ -40,6 +40,7 @@ namespace GameClient.Tests
         {
             TestGame.Reset();
             var mask = UI(UI(null, 0, 0, typeof(Canvas)), 200, 100, typeof(RectMask2D));
+            Canvas.ForceUpdateCanvases();
             var fx = new GameObject("UIEffect");
             MeshRenderer clipped = Child<MeshRenderer>(fx), plain = Child<MeshRenderer>(fx);
             var clip = new Material(Shader.Find("Particles/Clip"));
@@ -100,6 +101,7 @@ end");
             camera.WorldToScreenPos(0, 0, 10, out x, out z);
             Assert.True(new Vector2(x, z) == new Vector2(640, 360));
             var rect = UI(UI(null, 0, 0, typeof(Canvas)), 200, 100);
+            Canvas.ForceUpdateCanvases();
             Assert.True(((Camera)null).IsTouchInsideUI(rect, 735, 405));
             Assert.False(((Camera)null).IsTouchInsideUI(rect, 745, 405));
             ((Camera)null).ScreenToUIPos(rect, 700, 400, out x, out z);

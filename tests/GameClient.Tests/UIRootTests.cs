@@ -39,11 +39,14 @@ namespace GameClient.Tests
         public void ScriptBuildsALayoutUnderTheUIRootAndRaycastsIt()
         {
             TestGame.Reset("{\"ScriptRawMode\": \"true\", \"ScriptRawPath\": \"Scripts\"}");
+            // At 2400x1080 a design unit is 1.5 pixels: the layout, reparented in the frame it was made, keeps its authored place.
+            EngineHost.ScreenWidth = 2400;
+            EngineHost.ScreenHeight = 1080;
             UIManager.GetInstance().Start();
             // The prefab is an asset: it sits in no live scene. Three nested images, each half its parent's size.
             var assets = new GameObject("assets");
             assets.SetActive(false);
-            var prefab = new GameObject("login", typeof(RectTransform), typeof(Canvas), typeof(GraphicRaycaster)).transform;
+            var prefab = new GameObject("login", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster)).transform;
             prefab.SetParent(assets.transform);
             Transform parent = prefab;
             foreach (int size in new[] { 400, 200, 100 }) parent = UIRootKit.Add<Image>(parent, size, size).transform;
@@ -59,7 +62,7 @@ namespace GameClient.Tests
                 "local ui = GameClient.UIManager.GetInstance()\n" +
                 "local t, d = ui:CreateLayout('ui/login.ab', 'login')\n" +
                 "ui:AddToUIRoot(t)\n" +
-                "return { t, d, ui:Raycast(640, 360), ui:Raycast(640 + 150, 360), ui:Raycast(5, 5), ui:CreateLayout('ui/login.ab', 'none') }");
+                "return { t, d, ui:Raycast(1200, 540), ui:Raycast(1200 + 225, 540), ui:Raycast(5, 5), ui:CreateLayout('ui/login.ab', 'none') }");
 
             var layout = (Transform)r[1];
             Assert.Same(desc, r[2]);

@@ -37,11 +37,15 @@ namespace UnityEngine
         internal static void Post(Action a) => posted.Enqueue(a);
         internal static void Quit() => QuitRequested = true;
 
-        public static void RunFrame()
+        static float FixedStep => Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 60;
+
+        // Runs one frame of the fixed step, 1/targetFrameRate (60 when unset).
+        public static void RunFrame() => RunFrame(FixedStep);
+
+        static void RunFrame(float step)
         {
             main = Thread.CurrentThread;
             inFrame = true;
-            var step = Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 60;
             Time.unscaledDeltaTime = step;
             Time.deltaTime = step * Time.timeScale;
             while (posted.TryDequeue(out var a)) Guard(a);
@@ -68,14 +72,19 @@ namespace UnityEngine
         }
 
         // Runs frames until Application.Quit or frameLimit frames (0: no limit), then OnApplicationQuit and teardown.
+        // Paced, a frame starts no sooner than one step after the previous one's due time (no catching up on
+        // late frames), and its time step is the real time since the previous frame started.
         public static void Run(int frameLimit, bool paced)
         {
             var clock = Stopwatch.StartNew();
-            var start = Time.unscaledTime;
+            double last = 0, due = 0;
             for (int n = 0; (frameLimit <= 0 || n < frameLimit) && !QuitRequested; n++)
             {
-                RunFrame();
-                var ahead = Time.unscaledTime - start - clock.Elapsed.TotalSeconds;
+                var now = clock.Elapsed.TotalSeconds;
+                if (paced && n > 0) RunFrame((float)(now - last)); else RunFrame();
+                last = now;
+                due = Math.Max(due + FixedStep, clock.Elapsed.TotalSeconds);
+                var ahead = due - clock.Elapsed.TotalSeconds;
                 if (paced && ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
             // The player ends as Unity's does: the scripts hear OnApplicationQuit, then every object goes.

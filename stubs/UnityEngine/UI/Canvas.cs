@@ -44,7 +44,7 @@ namespace UnityEngine
             return null;
         }
 
-        void OnEnable() { all.Add(this); CanvasUpdateRegistry.Hook(); UpdateRoot(); }
+        void OnEnable() { all.Add(this); CanvasUpdateRegistry.Hook(); }
         void OnDisable() => all.Remove(this);
 
         internal void UpdateRoot()
@@ -149,7 +149,6 @@ namespace UnityEngine.UI
         public Vector2 referenceResolution { get => res; set { res = value; U(); } }
         public float matchWidthOrHeight { get => match; set { match = value; U(); } }
         void U() => GetComponent<Canvas>()?.UpdateRoot();
-        protected override void OnEnable() => U();
 
         internal float Compute()
         {
