@@ -36,17 +36,21 @@ public class TextUnderline : MonoBehaviour
 
     /// <summary>
     /// Strips link tags and records each link's character range in the stripped output; underline
-    /// entries are reused in order and only grow.
+    /// entries are reused in order and only grow. Only the last stripped output, as written back,
+    /// keeps its underlines.
     /// </summary>
     protected string GetOutputText(string input)
     {
+        if (input != textBuilder.ToString())
+        {
+            ResetUnderlines();
+        }
         textBuilder.Length = 0;
         int indexText = 0;
         MatchCollection matchCollection = linkRegex.Matches(input);
 
         if (matchCollection.Count > 0)
         {
-            ResetUnderlines();
             // A ushort counter wraps after 65535 links in one string.
             ushort index = 0;
             foreach (Match match in matchCollection)
@@ -77,8 +81,7 @@ public class TextUnderline : MonoBehaviour
             }
         }
 
-        // With no matches this copies the input unchanged and leaves the previous underline flags
-        // as they were.
+        // With no matches this copies the input unchanged.
         textBuilder.Append(input.Substring(indexText, input.Length - indexText));
         return textBuilder.ToString();
     }

@@ -52,17 +52,8 @@ public class UIAtlasDesc : ScriptableObject
         AnimationInfoListToSpritesDict();
     }
 
-    /// <summary>
-    /// Leaves the animation map null when the list is empty, so GetAnimationSprites then throws on
-    /// the null map.
-    /// </summary>
     public void AnimationInfoListToSpritesDict()
     {
-        if (_animationInfoList.Count == 0)
-        {
-            return;
-        }
-
         if (_animationSpriteMap == null)
         {
             _animationSpriteMap = new Dictionary<string, List<Sprite>>();

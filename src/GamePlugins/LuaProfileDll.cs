@@ -16,7 +16,7 @@ namespace GamePlugins
             public Lua L;
             public LuaHookFunction Hook;// kept here, so the native side's delegate stays alive
             public Stopwatch Clock = new Stopwatch();
-            public Dictionary<IntPtr, Stack<(string func, long start, bool tail)>> Stacks = new Dictionary<IntPtr, Stack<(string, long, bool)>>();
+            public Dictionary<IntPtr, Stack<(string func, long start, bool tail, int depth)>> Stacks = new Dictionary<IntPtr, Stack<(string, long, bool, int)>>();
             public Dictionary<string, long[]> Stats = new Dictionary<string, long[]>();// function -> calls, ticks
             public Dictionary<string, string> Names = new Dictionary<string, string>();
             public Dictionary<string, string> UserData = new Dictionary<string, string>();
@@ -58,15 +58,23 @@ namespace GamePlugins
             if (!p.Clock.IsRunning)
                 return;
             if (!p.Stacks.TryGetValue(state, out var stack))
-                p.Stacks[state] = stack = new Stack<(string, long, bool)>();
+                p.Stacks[state] = stack = new Stack<(string, long, bool, int)>();
             long now = p.Clock.ElapsedTicks;
             var ev = LuaDebug.FromIntPtr(ar).Event;
+            // The hooked frame's depth in the Lua stack.
+            int depth = 0;
+            var level = new LuaDebug();
+            while (Lua.FromIntPtr(state).GetStack(depth + 1, ref level) != 0)
+                depth++;
             if (ev == LuaHookEvent.Return)
             {
-                // A tail call returns for the caller it replaced as well.
-                while (stack.Count > 0)
+                // Deeper entries are frames an error unwound, which get no return event: they are
+                // dropped. A tail call returns for the caller it replaced as well.
+                while (stack.Count > 0 && stack.Peek().depth >= depth)
                 {
                     var e = stack.Pop();
+                    if (e.depth > depth)
+                        continue;
                     if (!p.Stats.TryGetValue(e.func, out var s))
                         p.Stats[e.func] = s = new long[2];
                     s[0]++;
@@ -84,7 +92,7 @@ namespace GamePlugins
                 func = d.Name + " [C]";
             else if (d.Name != null)
                 p.Names[func] = d.Name;
-            stack.Push((func, p.Clock.ElapsedTicks, ev == LuaHookEvent.TailCall));
+            stack.Push((func, p.Clock.ElapsedTicks, ev == LuaHookEvent.TailCall, depth));
         }
 
         // Writes the profiled time, the user data and, per function, its calls and total milliseconds.

@@ -2,6 +2,7 @@
 // answered on a later frame by a native message (a parser handle) that goes through
 // CloudVoiceMsgBase.GetMsg, the event queue and EventListenerManager to the caller's callback.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -74,10 +75,20 @@ namespace CloudVoiceIM
                 upload != 0 ? new Uri(f).AbsoluteUri : "", ext);
         }
 
-        // Nothing is heard: a play finishes on the service's next answer, so stopping has nothing left to stop.
+        // Nothing is heard: a play finishes once its url (if given) is read or its file found, so stopping has
+        // nothing left to stop; a failed url or a missing file answers result 1 with the reason.
         public void RecordStartPlayRequest(string filePath, string url, string ext, Callback<ImRecordFinishPlayResp> cb)
         {
-            Reply(ProtocolEnum.IM_RECORD_FINISHPLAY_RESP, cb, 0u, "play finished", ext);
+            if (!string.IsNullOrEmpty(url)) { StartCoroutine(PlayUrl(url, ext, cb)); return; }
+            bool found = File.Exists(Path.Combine(_dir, filePath));
+            Reply(ProtocolEnum.IM_RECORD_FINISHPLAY_RESP, cb, found ? 0u : 1u, found ? "play finished" : "file not found: " + filePath, ext);
+        }
+
+        IEnumerator PlayUrl(string url, string ext, Callback<ImRecordFinishPlayResp> cb)
+        {
+            var www = new WWW(url);
+            yield return www;
+            Reply(ProtocolEnum.IM_RECORD_FINISHPLAY_RESP, cb, www.error == null ? 0u : 1u, www.error ?? "play finished", ext);
         }
 
         public void RecordStopPlayRequest()

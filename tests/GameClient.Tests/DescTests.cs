@@ -46,6 +46,7 @@ namespace GameClient.Tests
             Assert.Same(alpha, lua.doString("return A:GetAlphaTexture('atlas.ab', 'atlas')"));
             Assert.Same(main, lua.doString("return atlas:GetMainTexture()"));
             Assert.Same(run, lua.doString("return atlas:GetAnimationSprites('run')"));
+            Assert.Null(AssetKit.Desc<UIAtlasDesc>("plain.ab", "ui_atlas_desc").GetAnimationSprites("run"));
         }
 
         [Fact]

@@ -75,6 +75,9 @@ namespace GameClient.Tests
             Assert.Equal("go on", text.text);
             Underlined(text, 0, new Color(0, 0, 1), -90, 20);
             Assert.False(text.transform.Find("underline1").gameObject.activeSelf);
+
+            text.text = "plain";
+            Assert.False(text.transform.Find("underline0").gameObject.activeSelf);
         }
 
         static void Underlined(Text text, int i, Color color, float x, float width)

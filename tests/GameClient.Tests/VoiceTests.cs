@@ -38,10 +38,10 @@ namespace GameClient.Tests
                 Application.LogCallback onLog = (m, s, t) => logs.Add(m);
                 Debug.unityLogger.logEnabled = true;
                 Application.logMessageReceived += onLog;
-                Lua("vm:PlayFromUrl('http://127.0.0.1/a.amr') vm:StopPlay()");
-                TestGame.RunUntil(() => logs.Contains("CloudVoiceImSDK.instance.PlayFromUrl: 0"), 5);
+                Lua("vm:PlayFromUrl('" + new System.Uri(path).AbsoluteUri + "') vm:StopPlay()");
+                TestGame.RunUntil(() => logs.Contains("CloudVoiceImSDK.instance.PlayFromUrl: 0"));
                 Application.logMessageReceived -= onLog;
-                Assert.Equal(new[] { "VoiceManager:PlayFromUrl http://127.0.0.1/a.amr", "VoiceManager:StopPlay", "CloudVoiceImSDK.instance.PlayFromUrl: 0" }, logs);
+                Assert.Equal(new[] { "VoiceManager:PlayFromUrl file://" + path, "VoiceManager:StopPlay", "CloudVoiceImSDK.instance.PlayFromUrl: 0" }, logs);
             }
         }
 
