@@ -13,15 +13,16 @@ namespace GameClient.Tests
     // Helpers of the asset, descriptor and material tests.
     static class AssetKit
     {
-        // A bundle as the stand-in reads it: a zip whose entry X holds "X text".
+        // A bundle as the stand-in reads it: a zip whose entry X holds "X text", and entry "X=text" holds text.
         public static void Bundle(string name, params string[] entries)
         {
             Directory.CreateDirectory(AssetConfig.StreamingAssetsPath);
             using (var z = new ZipOutputStream(File.Create(AssetConfig.StreamingAssetsPath + name)))
                 foreach (string e in entries)
                 {
-                    z.PutNextEntry(new ZipEntry(e));
-                    byte[] b = Encoding.UTF8.GetBytes(e + " text");
+                    int i = e.IndexOf('=');
+                    z.PutNextEntry(new ZipEntry(i < 0 ? e : e.Remove(i)));
+                    byte[] b = Encoding.UTF8.GetBytes(i < 0 ? e + " text" : e.Substring(i + 1));
                     z.Write(b, 0, b.Length);
                 }
         }
@@ -142,6 +143,22 @@ namespace GameClient.Tests
                 return m.GetTaskNum() == 0;
             }));
             Assert.Equal(new[] { 0, 1, 2 }, seen);
+        }
+
+        [Fact]
+        public void ABundlesDescriptorMakesTheLayoutFromItsPrefabWhichStaysOutOfTheScene()
+        {
+            AssetManager m = AssetKit.Start();
+            AssetKit.Bundle("login.ab", "login.json={'type': 'UIPrefabDesc', '_uiPrefab': 'login_prefab', '_spriteInfoList': [{'_transformPath': 'icon', '_atlasBundleName': 'login.ab', '_spriteName': 'icon'}]}",
+                "login_prefab.json={'type': 'GameObject', 'components': [{'type': 'RectTransform'}, {'type': 'Canvas'}], 'children': [{'name': 'icon', 'components': [{'type': 'Image'}]}]}",
+                "ui_atlas_desc.json={'type': 'UIAtlasDesc', '_spriteList': [{'type': 'Sprite', 'name': 'icon'}]}");
+            foreach (string a in new[] { "login", "login_prefab", "ui_atlas_desc" }) m.LoadAssetAsync("login.ab", a);
+            Assert.True(TestGame.RunUntil(() => m.GetTaskNum() == 0));
+
+            Transform t = UIManager.Instance.CreateLayout("login.ab", "login", out UIPrefabDesc desc);
+            Assert.True(t.GetComponent<Canvas>().isActiveAndEnabled);
+            Assert.Equal("icon", t.Find("icon").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            Assert.False(m.GetGameObject("login.ab", "login_prefab").activeInHierarchy);
         }
 
         [Fact]

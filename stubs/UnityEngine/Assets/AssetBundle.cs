@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (assets): a bundle file is a zip whose entries load as TextAssets;
+// Stand-in for Unity's engine (assets): a bundle file is a zip whose entries load as assets (AssetReader);
 // Resources reads files under Application.dataPath/Resources the same way.
 using System;
 using System.Collections.Generic;
@@ -71,23 +71,27 @@ namespace UnityEngine
             }
         }
 
-        // An entry matches by its full name, its file name or its file name without extension.
         public AssetBundleRequest LoadAssetAsync(string name)
         {
-            var rq = new AssetBundleRequest();
+            var rq = new AssetBundleRequest { asset = Load(name) };
+            EngineHost.Post(rq.Finish);
+            return rq;
+        }
+
+        // An entry matches by its full name, its file name or its file name without extension.
+        Object Load(string name)
+        {
             if (zip != null && !(loaded.TryGetValue(name, out var o) && o != null))
                 foreach (ZipEntry e in zip)
                     if (e.IsFile && (Same(e.Name, name) || Same(Path.GetFileName(e.Name), name) || Same(Path.GetFileNameWithoutExtension(e.Name), name)))
                     {
                         var m = new MemoryStream();
                         using (var s = zip.GetInputStream(e)) s.CopyTo(m);
-                        loaded[name] = new TextAsset(Path.GetFileNameWithoutExtension(e.Name), m.ToArray());
+                        loaded[name] = AssetReader.Read(e.Name, m.ToArray(), Load);
                         break;
                     }
             loaded.TryGetValue(name, out var a);
-            rq.asset = a;
-            EngineHost.Post(rq.Finish);
-            return rq;
+            return a;
         }
 
         // Host only (EngineHost.Reset): every bundle file may be loaded again.
@@ -116,20 +120,25 @@ namespace UnityEngine
 
     public static class Resources
     {
-        // <path> names dataPath/Resources/<path> itself or a file <path>.<any extension>.
         public static ResourceRequest LoadAsync(string path)
         {
-            var rq = new ResourceRequest();
-            var full = Path.Combine(Application.dataPath, "Resources", path);
+            var rq = new ResourceRequest { asset = Load(Path.Combine(Application.dataPath, "Resources", path), new Dictionary<string, Object>()) };
+            EngineHost.Post(rq.Finish);
+            return rq;
+        }
+
+        // <full> names a file itself or a file <full>.<any extension>; an asset it names beside it is read once per load.
+        static Object Load(string full, Dictionary<string, Object> read)
+        {
             var dir = Path.GetDirectoryName(full);
             if (!File.Exists(full) && Directory.Exists(dir))
             {
                 var f = Directory.GetFiles(dir, Path.GetFileName(full) + ".*");
                 if (f.Length > 0) full = f[0];
             }
-            if (File.Exists(full)) rq.asset = new TextAsset(Path.GetFileNameWithoutExtension(full), File.ReadAllBytes(full));
-            EngineHost.Post(rq.Finish);
-            return rq;
+            if (!File.Exists(full)) return null;
+            if (!read.TryGetValue(full, out var o)) read[full] = o = AssetReader.Read(full, File.ReadAllBytes(full), n => Load(Path.Combine(dir, n), read));
+            return o;
         }
 
         public static AsyncOperation UnloadUnusedAssets()

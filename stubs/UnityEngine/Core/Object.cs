@@ -66,7 +66,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> comps = new List<Component>();
         internal Transform tr;
-        internal bool self = true, dying;
+        // A prefab read from an asset entry is in no scene: inactive in the hierarchy until Instantiate copies it.
+        internal bool self = true, dying, asset;
         public int layer;
         public string tag = "Untagged";
 
@@ -84,7 +85,7 @@ namespace UnityEngine
 
         public Transform transform => tr;
         public bool activeSelf => self;
-        public bool activeInHierarchy => self && !dying && !destroyed && (tr.parent is null || tr.parent.go.activeInHierarchy);
+        public bool activeInHierarchy => self && !asset && !dying && !destroyed && (tr.parent is null || tr.parent.go.activeInHierarchy);
 
         public void SetActive(bool value)
         {
