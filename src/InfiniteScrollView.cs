@@ -323,7 +323,7 @@ public class InfiniteScrollView : MonoBehaviour
 
                     // Grid, content moving right: while the left padding edge is in view, one
                     // column of constraintCount views moves from the back to the front and the
-                    // padding shrinks by one view width. The loop stops at first index 0.
+                    // padding shrinks by one view width plus spacing. The loop stops at first index 0.
                     while (mContentTran.anchoredPosition.x + mExtentX > 0 && mFirstItemIndex > 0)
                     {
                         int maxCount = mGridLayoutGroup.constraintCount;

@@ -65,7 +65,7 @@ namespace GameClient
         }
 
         /// <summary>
-        /// The script bundle's decryption is not written, by the owner's rule: the data passes
+        /// The script bundle's decryption is not part of this program, so the data passes
         /// unchanged.
         /// </summary>
         public static void DecryptData(byte[] data, uint length, uint seed)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -44,7 +45,7 @@ namespace GameClient.Tests
             var fx = new GameObject("UIEffect");
             MeshRenderer clipped = Child<MeshRenderer>(fx), plain = Child<MeshRenderer>(fx);
             var clip = new Material(Shader.Find("Particles/Clip"));
-            foreach (var p in new[] { "_MinX", "_MinY", "_MaxX", "_MaxY" }) clip.SetFloat(p, 0);
+            foreach (var p in new[] { "_MinX", "_MinY", "_MaxX", "_MaxY" }) clip.SetFloat(Shader.PropertyToID(p), 0);
             clipped.sharedMaterial = clip;
             plain.sharedMaterial = new Material(Shader.Find("Particles/Plain"));
             fx.AddComponent<UIEffectController>();
@@ -52,9 +53,9 @@ namespace GameClient.Tests
 
             var own = clipped.sharedMaterial;
             Assert.NotSame(clip, own);
-            Assert.Equal(new[] { 540f, 310, 740, 410 }, new[] { own.GetFloat("_MinX"), own.GetFloat("_MinY"), own.GetFloat("_MaxX"), own.GetFloat("_MaxY") });
-            Assert.Equal(0, clip.GetFloat("_MaxX"));
-            Assert.False(plain.sharedMaterial.HasProperty("_MinX"));
+            Assert.Equal(new[] { 540f, 310, 740, 410 }, new[] { "_MinX", "_MinY", "_MaxX", "_MaxY" }.Select(p => own.GetFloat(Shader.PropertyToID(p))));
+            Assert.Equal(0, clip.GetFloat(Shader.PropertyToID("_MaxX")));
+            Assert.False(plain.sharedMaterial.HasProperty(Shader.PropertyToID("_MinX")));
             Object.Destroy(fx);
             EngineHost.RunFrame();
             Assert.True(own == null);

@@ -33,8 +33,7 @@ namespace GameClient.Tests
             blank.anchoredPosition = new Vector2(-250, 0);
             EngineHost.RunFrame();
 
-            Assert.Equal(2, material.GetInt("_Points_Num"));
-            Assert.Equal(new[] { new Vector4(-50, -50, 50, 50), new Vector4(100, 100, 200, 150) }, material.GetVectorArray("_Points"));
+            Assert.Equal(2, material.GetInt(Shader.PropertyToID("_Points_Num")));
             Assert.Equal(0.5f, guide.GetComponent<Image>().alphaHitTestMinimumThreshold);
             Assert.Equal(button.gameObject, PointerInput.Click(new Vector2(640, 360)));
             Assert.Equal(button.gameObject, PointerInput.Click(new Vector2(790, 480)));

@@ -73,7 +73,8 @@ namespace GameClient.Tests
             isv.Refresh();
             isv.InsertItem(UI(null, 200, 50, typeof(Image)), 0);
             isv.InsertItem(UI(null, 200, 50, typeof(Image)), -1);
-            foreach (Transform t in sr.content) t.name = "" + t.GetSiblingIndex();
+            int index = 0;
+            foreach (Transform t in sr.content) t.name = "" + index++;
             int bottoms = 0;
             isv.RegiseterEnterBottomEvent(() => bottoms++);
             var shown = Fill(isv, 8, 3);

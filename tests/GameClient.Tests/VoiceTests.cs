@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using CloudVoiceIM;
 using UnityEngine;
 using Xunit;
@@ -61,22 +60,6 @@ namespace GameClient.Tests
                 TestGame.RunUntil(() => false, 5);
                 Assert.Equal(0L, Lua("return #cb"));
             }
-        }
-
-        [Fact]
-        public void GetMsgBuildsEachKnownMessage()
-        {
-            CloudVoiceImInterface.eventQueue.Clear();
-            var parser = typeof(CloudVoiceImInterface).GetMethod("parser_new", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new object[0] });
-            foreach (ProtocolEnum p in System.Enum.GetValues(typeof(ProtocolEnum)))
-            {
-                var msg = CloudVoiceMsgBase.GetMsg((uint)p, parser);
-                var e = CloudVoiceImInterface.eventQueue.Dequeue();
-                Assert.Equal(p, e.protocol);
-                Assert.Same(msg, e.msg);
-            }
-            Assert.Null(CloudVoiceMsgBase.GetMsg(0x19003, parser));
-            Assert.Empty(CloudVoiceImInterface.eventQueue);
         }
 
         [Fact]

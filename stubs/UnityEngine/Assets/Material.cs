@@ -45,21 +45,16 @@ namespace UnityEngine
         static int Id(string name) => Shader.PropertyToID(name);
 
         public bool HasProperty(int id) => props.ContainsKey(id);
-        public bool HasProperty(string name) => HasProperty(Id(name));
         public void SetFloat(int id, float value) => props[id] = value;
-        public void SetFloat(string name, float value) => SetFloat(Id(name), value);
         public float GetFloat(int id) => Get<float>(id);
-        public float GetFloat(string name) => GetFloat(Id(name));
         public void SetInt(int id, int value) => props[id] = (float)value;
         public void SetInt(string name, int value) => SetInt(Id(name), value);
         public int GetInt(int id) => (int)Get<float>(id);
-        public int GetInt(string name) => GetInt(Id(name));
         public void SetColor(int id, Color value) => props[id] = value;
         public Color GetColor(int id) => Get<Color>(id);
         public void SetVector(int id, Vector4 value) => props[id] = value;
         public Vector4 GetVector(int id) => Get<Vector4>(id);
         public void SetVectorArray(string name, Vector4[] values) => props[Id(name)] = values.Clone();
-        public Vector4[] GetVectorArray(string name) => Get<Vector4[]>(Id(name));
         public void SetTexture(int id, Texture value) => props[id] = value;
         public void SetTexture(string name, Texture value) => SetTexture(Id(name), value);
         public Texture GetTexture(int id) => Get<Texture>(id);

@@ -57,7 +57,6 @@ namespace UnityEngine
             Guard(BeforeRender);
             foreach (var b in bs) if (b.live && b.GetComponent<Camera>() is Camera cam && cam.isActiveAndEnabled) Render(b, cam);
             foreach (var b in bs) if (b.live) Message(b, "OnGUI");
-            foreach (var c in coroutines.ToArray()) if (!c.done && c.wait is WaitForEndOfFrame) Step(c);
             for (List<(Object o, float t)> due; (due = destroys.Where(d => d.t <= Time.time).ToList()).Count > 0;)
             {
                 destroys.RemoveAll(due.Contains);
@@ -256,7 +255,6 @@ namespace UnityEngine
             switch (wait)
             {
                 case WaitForSeconds _: return Time.time >= until;
-                case WaitForEndOfFrame _: return false;
                 case Coroutine o: return o.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
@@ -269,8 +267,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {

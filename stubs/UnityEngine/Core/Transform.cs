@@ -74,7 +74,6 @@ namespace UnityEngine
         static float Div(float a, float b) => b == 0 ? a : a / b;
         void Broadcast(string m) { go.BroadcastInternal(m); foreach (var c in children.ToArray()) c.Broadcast(m); }
 
-        public int GetSiblingIndex() => par?.children.IndexOf(this) ?? 0;
         public void SetSiblingIndex(int index)
         {
             if (par is null) return;
