@@ -4,7 +4,9 @@ using KeraLua;
 
 namespace GamePlugins
 {
-    // The game's native tool plugin, written in C#; it also holds what the other plugins share.
+    /// <summary>
+    /// The game's native tool plugin, written in C#; it also holds what the other plugins share.
+    /// </summary>
     public static class GameToolDll
     {
         public delegate void LOGGER_DELEGATE(string str);
@@ -21,18 +23,22 @@ namespace GamePlugins
             _logger?.Invoke(str);
         }
 
-        // Plugin instances travel to the callers as GCHandle pointers.
+        /// <summary>
+        /// Plugin instances travel to the callers as GCHandle pointers.
+        /// </summary>
         internal static IntPtr NewHandle(object o)
         {
             return GCHandle.ToIntPtr(GCHandle.Alloc(o));
         }
 
-        internal static T Get<T>(IntPtr p) where T : class
+        internal static T FromHandle<T>(IntPtr p) where T : class
         {
             return p == IntPtr.Zero ? null : (T)GCHandle.FromIntPtr(p).Target;
         }
 
-        // Calls the registry ref func with n arguments pushed by push, under the registry ref errFunc.
+        /// <summary>
+        /// Calls the registry ref func with n arguments pushed by push, under the registry ref errFunc.
+        /// </summary>
         internal static void CallLua(Lua l, int errFunc, int func, int n, Action push)
         {
             int top = l.GetTop();
@@ -40,7 +46,9 @@ namespace GamePlugins
             l.RawGetInteger(LuaRegistry.Index, func);
             push();
             if (l.PCall(n, 0, top + 1) != LuaStatus.OK)
+            {
                 Log(l.ToString(-1));
+            }
             l.SetTop(top);
         }
     }
