@@ -23,7 +23,7 @@ namespace GamePlugins
             public Stopwatch Clock = new Stopwatch();
             public Dictionary<IntPtr, Stack<(string func, long start, bool tail, int depth)>> Stacks = new Dictionary<IntPtr, Stack<(string, long, bool, int)>>();
             /// <summary>
-            /// function -> calls, ticks
+            /// Per function: its calls and total ticks.
             /// </summary>
             public Dictionary<string, long[]> Stats = new Dictionary<string, long[]>();
             public Dictionary<string, string> Names = new Dictionary<string, string>();
