@@ -24,9 +24,10 @@ public class Lua_GameClient_SqliteTool : LuaObject {
 			GameClient.SqliteTool self=(GameClient.SqliteTool)checkSelf(l);
 			System.String a1;
 			checkType(l,2,out a1);
-			self.OpenDB(a1);
+			var ret=self.OpenDB(a1);
 			pushValue(l,true);
-			return 1;
+			pushValue(l,ret);
+			return 2;
 		}
 		catch(Exception e) {
 			return error(l,e);

@@ -68,7 +68,12 @@ namespace GameClient
                 // _sqlTool to null, which lets a later call reopen the database.
                 string connectStr = "URI=file:" + AssetConfig.PersistentDataPath + _dbName;
                 _sqlTool = new SqliteTool();
-                _sqlTool.OpenDB(connectStr);
+                if (!_sqlTool.OpenDB(connectStr))
+                {
+                    // Without a database, lookups fall through to the built-in file list.
+                    _sqlTool = null;
+                    return;
+                }
 
                 CreateDB();
             }
@@ -159,23 +164,25 @@ namespace GameClient
             if (_sqlTool != null)
             {
                 string cmd = string.Format("SELECT FilePath, Version FROM ResInfo WHERE BundleName = '{0}'", EscapeSql(bundleName));
-                DbDataReader reader = _sqlTool.ExecuteQuery(cmd);
-                if (reader != null && reader.Read())
+                using (DbDataReader reader = _sqlTool.ExecuteQuery(cmd))
                 {
-                    string path = reader.GetString(0);
-                    int version = reader.GetInt32(1);
-                    // A version above zero means the file is in persistent data. Zero or less
-                    // means it ships in StreamingAssets. UpdateDBCache uses the same rule.
-                    if (version > 0)
+                    if (reader != null && reader.Read())
                     {
-                        path = AssetConfig.PersistentDataPath + path;
+                        string path = reader.GetString(0);
+                        int version = reader.GetInt32(1);
+                        // A version above zero means the file is in persistent data. Zero or less
+                        // means it ships in StreamingAssets. UpdateDBCache uses the same rule.
+                        if (version > 0)
+                        {
+                            path = AssetConfig.PersistentDataPath + path;
+                        }
+                        else
+                        {
+                            path = AssetConfig.StreamingAssetsPath + path;
+                        }
+
+                        return path;
                     }
-                    else
-                    {
-                        path = AssetConfig.StreamingAssetsPath + path;
-                    }
-                    
-                    return path;
                 }
             }
 
@@ -261,18 +268,20 @@ namespace GameClient
                 string name = null;
                 string crc = null;
                 string cmd = "select BundleName,Crc from ResInfo";
-                DbDataReader reader = _sqlTool.ExecuteQuery(cmd);
-                while(reader.Read())
+                using (DbDataReader reader = _sqlTool.ExecuteQuery(cmd))
                 {
-                    name = reader.GetString(0);
-                    crc = reader.GetString(1);
-                    if (_bundleCrcMap.ContainsKey(name))
+                    while(reader != null && reader.Read())
                     {
-                        _bundleCrcMap[name] = crc;
-                    }
-                    else
-                    {
-                        _bundleCrcMap.Add(name, crc);
+                        name = reader.GetString(0);
+                        crc = reader.GetString(1);
+                        if (_bundleCrcMap.ContainsKey(name))
+                        {
+                            _bundleCrcMap[name] = crc;
+                        }
+                        else
+                        {
+                            _bundleCrcMap.Add(name, crc);
+                        }
                     }
                 }
             }

@@ -50,6 +50,7 @@ namespace GameClient
                     if (ditchID == string.Empty || rootUrl == string.Empty)
                     {
                         Debug.LogError("GetServerInfo Error: DitchID Or RootUrl is Null!");
+                        OnHttpGetFail("Config Error");
                         return;
                     }
                     string channel = "channel=" + ditchID;

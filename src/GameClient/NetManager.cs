@@ -106,9 +106,9 @@ namespace GameClient
                     _thread = null;
                 }
 
-                // The handle is not set back to zero here, so Start after Stop will not create a
-                // new one.
+                // The handle is set back to zero, so Start after Stop creates and starts a new one.
                 GamePlugins.NetWorkDll.NetWork_Stop(_netPtr);
+                _netPtr = IntPtr.Zero;
             }
             //////////////////////////////////////////////////////////////////
             // 心跳

@@ -299,8 +299,10 @@ namespace GameClient
 
             string resUrl = GameConfig.GetServerConfig("res_url");
             resUrl += "android/";            
-            // Replaces the task map, so any pending bundles from an earlier compare are dropped.
+            // Replaces the task map and its totals, so any pending bundles from an earlier compare
+            // are dropped.
             _taskMap = new Dictionary<string, ResDownloadTask>();
+            _resUpdateInfo.CurSize = _resUpdateInfo.TotalSize = _resUpdateInfo.CurNum = _resUpdateInfo.TotalNum = 0;
 
             int count = 0;
             using (StreamReader stream = new StreamReader(new MemoryStream(_fileListData)))

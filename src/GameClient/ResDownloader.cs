@@ -55,6 +55,8 @@ namespace GameClient
             if (_resSaveThread == null)
             {
                 _resSaveThread = new Thread(UpdateSaveRes);
+                // A background thread does not keep the process alive on exit.
+                _resSaveThread.IsBackground = true;
                 _resSaveThread.Start();
             }
 
@@ -168,10 +170,16 @@ namespace GameClient
                         string filePath = AssetConfig.PersistentDataPath + task._filePath;
                         
                         // The file is written off the main thread. The data is released afterwards
-                        // to free memory.
-                        File.WriteAllBytes(filePath, task._data);
-
-                        task._result = true;
+                        // to free memory; a failed write reports the task as failed.
+                        try
+                        {
+                            File.WriteAllBytes(filePath, task._data);
+                            task._result = true;
+                        }
+                        catch (Exception)
+                        {
+                            task._result = false;
+                        }
                         task._data = null;
                     }
                     else

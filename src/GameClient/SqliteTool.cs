@@ -16,10 +16,9 @@ namespace GameClient
         /// 打开数据库
         /// </summary>
         /// <param name="connectionString"></param>
-        public void OpenDB(string connectionString)
+        /// <returns>false when the database could not be opened</returns>
+        public bool OpenDB(string connectionString)
         {
-            // Open failures are only logged; afterwards the fields stay unset and later calls
-            // throw.
             try
             {
                 _dbConnection = new SqliteConnection(connectionString);
@@ -27,10 +26,13 @@ namespace GameClient
 
                 _dbCommand = _dbConnection.CreateCommand();
                 Debug.Log("Sqlite: Connected to db");
+                return true;
             }
             catch (System.Exception e)
             {
                 Debug.LogError("Sqlite: " + e);
+                CloseDB();
+                return false;
             }
         }
 
@@ -67,13 +69,16 @@ namespace GameClient
         /// <returns></returns>
         public DbDataReader ExecuteQuery(string sqlQuery, params object[] args)
         {
-            // A fresh command per query keeps ExecuteCmd's shared command intact; only the latest
-            // reader is kept, so the caller closes earlier ones.
-            SqliteCommand command = _dbConnection.CreateCommand();
-            command.CommandText = sqlQuery;
-            AddParameters(command, args);
-            _dbReader = command.ExecuteReader();
-            return _dbReader;
+            // A fresh command per query keeps ExecuteCmd's shared command intact; disposing it while
+            // its reader is open releases it when the reader closes. Only the latest reader is
+            // kept, so the caller closes earlier ones.
+            using (SqliteCommand command = _dbConnection.CreateCommand())
+            {
+                command.CommandText = sqlQuery;
+                AddParameters(command, args);
+                _dbReader = command.ExecuteReader();
+                return _dbReader;
+            }
         }
 
         /// <summary>
@@ -87,8 +92,9 @@ namespace GameClient
             _dbCommand.Parameters.Clear();
             AddParameters(_dbCommand, args);
             // ExecuteNonQuery returns the affected row count, or -1 for statements that change no
-            // rows, so zero affected rows still yields true.
-            return _dbCommand.ExecuteNonQuery() >= 0;
+            // rows; a failed statement throws, so any count means success.
+            _dbCommand.ExecuteNonQuery();
+            return true;
         }
 
         /// <summary>

@@ -49,6 +49,12 @@ namespace GameClient
             _www = new WWW(path);
             yield return _www;
 
+            // TryUnload during the wait has already released the request.
+            if (_www == null)
+            {
+                yield break;
+            }
+
             try
             {
                 if (_www.isDone)
@@ -67,13 +73,13 @@ namespace GameClient
         }
 
         /// <summary>
-        /// Releases the WWW only once no references remain.
+        /// Releases the WWW only once no references remain; false while the asset is still held.
         /// </summary>
         public bool TryUnload()
         {
             if (_refCount > 0)
             {
-                return true;
+                return false;
             }
 
             _Unload();

@@ -116,7 +116,10 @@ namespace GameClient
 			if (_isRunning)
 			{
                 // Pending callbacks are discarded and never reach the script layer.
-                _callbackQueue.Clear();
+                lock (_callbackQueueLock)
+                {
+                    _callbackQueue.Clear();
+                }
                 _isRunning = false;
 			}
 		}

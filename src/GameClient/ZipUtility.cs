@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using ICSharpCode.SharpZipLib.BZip2;
+using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine;
 
@@ -116,9 +117,10 @@ namespace GameClient
                 }
 
                 // A path that is neither an existing file nor a folder also counts as failure and
-                // stops the whole list.
+                // stops the whole list; the archive keeps what was written before it.
                 if (!hasSuccess)
                 {
+                    outStream.Close();
                     return false;
                 }
             }
@@ -242,6 +244,7 @@ namespace GameClient
         private static bool _ZipDir(string filePath, string parentPath, ZipFilter filterFunc, ZipOutputStream zipStream)
         {
             ZipEntry entry = null;
+            string[] directories = null;
             string fileName = Path.GetFileName(filePath);
             string entryName = FileUtils.CombinePath(parentPath, fileName);
             try
@@ -271,6 +274,8 @@ namespace GameClient
                     // folder.
                     _ZipFile(files[i], entryName, filterFunc, zipStream);
                 }
+
+                directories = Directory.GetDirectories(filePath);
             }
             catch (Exception e)
             {
@@ -278,9 +283,7 @@ namespace GameClient
                 return false;
             }
 
-            // Runs outside the try, so errors listing subfolders propagate to the caller, and one
-            // failed subfolder stops the rest.
-            string[] directories = Directory.GetDirectories(filePath);
+            // One failed subfolder stops the rest.
             for (int i = 0; i < directories.Length; i++)
             {
                 if (!_ZipDir(directories[i], entryName, filterFunc, zipStream))
@@ -303,7 +306,10 @@ namespace GameClient
             try
             {
                 // Open, password and format errors are all logged and reported as false.
-                return _UnzipFile(File.OpenRead(filePath), savePath, psw);
+                using (FileStream inStream = File.OpenRead(filePath))
+                {
+                    return _UnzipFile(inStream, savePath, psw);
+                }
             }
             catch (Exception e)
             {
@@ -423,8 +429,11 @@ namespace GameClient
             if (zipEntry != null)
             {
                 byte[] data = new byte[zipEntry.Size];
-                Stream stream = zipFile.GetInputStream(zipEntry);
-                stream.Read(data, 0, data.Length);
+                using (Stream stream = zipFile.GetInputStream(zipEntry))
+                {
+                    // A single Read may return less, so the buffer is read until full.
+                    StreamUtils.ReadFully(stream, data);
+                }
                 return data;
             }
             return null;

@@ -80,6 +80,26 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void PlayingAgainStartsTheNetworkAgain()
+        {
+            var server = Listen(out int port);
+            using (Play(Handlers + "  id = net:Connect('127.0.0.1', " + port + ")\n  M.started = true\nend"))
+            using (var first = Accept(server))
+            {
+                Assert.True(TestGame.RunUntil(() => Events() == "c1true"));
+                Singleton<GameStateMachine>.Instance.ChangeState(GameStateID.Playing);
+                Assert.Equal(0, first.GetStream().Read(new byte[1], 0, 1));
+                using (var peer = Accept(server))
+                {
+                    peer.GetStream().Write(Frame(9, "ab"), 0, 10);
+                    Assert.True(TestGame.RunUntil(() => Events().Contains("r1:")));
+                    Assert.Equal("c1true c1true r1:9:ab", Events());
+                }
+            }
+            server.Stop();
+        }
+
+        [Fact]
         public void FramesArriveWholeHoweverTheWireSplitsThem()
         {
             var server = Listen(out int port);

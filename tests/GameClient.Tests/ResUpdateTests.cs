@@ -77,6 +77,25 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void AFileThatCannotBeSavedFailsAndLaterFilesAreStillSaved()
+        {
+            using (var server = new TestServer())
+            {
+                server.AddServerInfo();
+                server.Add("/android/version", "2");
+                server.Files["/android/filelist_2.db"] = List("a.ab|a.ab|2|" + Crc("AA") + "|3", "b.ab|b.ab|3|" + Crc("BBB") + "|2");
+                server.Add("/android/a.ab", "AA");
+                server.Add("/android/b.ab", "BBB");
+                Launch(server, Update);
+                Directory.CreateDirectory(P("a.ab"));
+                Assert.True(TestGame.RunUntil(() => In("LoadingState"), 3000));
+                Assert.Equal("BBB", File.ReadAllText(P("b.ab")));
+                Assert.True(ResDownloadMgr.GetInstance().NeedDownload("a.ab"));
+                Assert.False(ResDownloadMgr.GetInstance().NeedDownload("b.ab"));
+            }
+        }
+
+        [Fact]
         public void ServerInfoFailureShowsTheMessageBoxAndOkAsksAgain()
         {
             using (var server = new TestServer())
@@ -199,6 +218,30 @@ namespace GameClient.Tests
             c.DropDB();
             Assert.Equal(P("n/l.ab"), c.GetBundlePath("l.ab"));
             c.ClearPathCache();
+            Assert.Equal(S("lp/l.ab"), c.GetBundlePath("l.ab"));
+        }
+
+        [Fact]
+        public void PathLookupsLeaveTheDatabaseWritableAndAnUnopenableOneFallsBackToTheBuiltInList()
+        {
+            TestGame.Reset();
+            TestGame.WriteFile(S("filelist.db"), List("l.ab|lp/l.ab|1|5|0"));
+            var c = AssetPathCache.GetInstance();
+            c.InitFileList();
+            c.InitDB();
+            c.UpdateDBCache("l.ab", "n/l.ab", "6", 1);
+            c.ClearPathCache();
+            Assert.Equal(P("n/l.ab"), c.GetBundlePath("l.ab"));
+            var other = new SqliteTool();
+            Assert.True(other.OpenDB("URI=file:" + P("game.ndb")));
+            Assert.True(other.ExecuteCmd("DELETE FROM ResInfo"));
+            other.CloseDB();
+
+            c.CloseDB();
+            File.Delete(P("game.ndb"));
+            Directory.CreateDirectory(P("game.ndb"));
+            c.ClearPathCache();
+            c.InitDB();
             Assert.Equal(S("lp/l.ab"), c.GetBundlePath("l.ab"));
         }
     }

@@ -59,6 +59,7 @@ namespace GameClient.Tests
             Assert.False(ZipUtility.ZipDir(Path.Combine(Root, "none"), zip));
             Assert.False(ZipUtility.ZipFile(Path.Combine(Root, "none"), zip));
             Assert.False(ZipUtility.ZipFileList(new[] { src, Path.Combine(Root, "none") }, Path.Combine(Root, "l.zip")));
+            Assert.Contains("src/sub/b.txt", Entries(Path.Combine(Root, "l.zip")));
         }
 
         [Fact]
