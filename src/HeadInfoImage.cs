@@ -6,10 +6,10 @@ public class HeadInfoImage : Image{
     private Font _font;
     public Font font{
         get { return _font; }
-        set { _font = value; }
+        set { _font = value; SetMaterialDirty(); }
     }
     public override Texture mainTexture{
-        get { return _font.material.mainTexture; }
+        get { return _font != null ? _font.material.mainTexture : base.mainTexture; }
     }
     /// <summary>
     /// While enabled the image is registered so it is told when the font texture is rebuilt;

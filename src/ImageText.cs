@@ -44,13 +44,20 @@ public class ImageText : Image {
             if (_atlasBundlePath != value) {
                 _atlasBundlePath = value;
                 RefreshAtlas();
+                SetVerticesDirty();
+                SetLayoutDirty();
             }
         }
     }
 
     public UIAtlasDesc atlasDesc {
         get { return _atlasDesc; }
-        set { _atlasDesc = value; }
+        set {
+            _atlasDesc = value;
+            _mainTexture = value ? value.GetMainTexture() : null;
+            _alphaTexture = _mainTexture != null ? value.GetAlphaTexture(_mainTexture.name) : null;
+            SetAllDirty();
+        }
     }
 
     public string prefix {
@@ -101,7 +108,7 @@ public class ImageText : Image {
 
     public bool middleHeight {
         get { return _middleHeight; }
-        set { _middleHeight = value; }
+        set { _middleHeight = value; SetVerticesDirty(); }
     }
 
     /// <summary>

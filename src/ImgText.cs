@@ -54,7 +54,7 @@ public class ImgText : MonoBehaviour {
             if (string.IsNullOrEmpty(value) || (value.StartsWith("ui/") && value.EndsWith(".ab"))) {
                 // The path is also re-applied when it is unchanged but the renderer has no
                 // material.
-                if (_atlasBundlePath != value || _meshRenderer.material == null) {
+                if (_atlasBundlePath != value || _meshRenderer.sharedMaterial == null) {
                     SetAtlasBundlePath(value);
                 }
             }

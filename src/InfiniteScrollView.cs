@@ -284,7 +284,7 @@ public class InfiniteScrollView : MonoBehaviour
                     // constraintCount views from the front to the back. Then it widens the left
                     // padding by one view width plus spacing, so the remaining columns keep their
                     // on-screen place.
-                    while ((mContentTran.anchoredPosition.x + mExtentX < -mActiveChildrenList[0].sizeDelta.x))
+                    while ((mContentTran.anchoredPosition.x + mExtentX < -mActiveChildrenList[0].sizeDelta.x) && mFirstItemIndex + mChildCount < mMaxItemCount)
                     {
                         int maxCount = mGridLayoutGroup.constraintCount;
 
@@ -1160,8 +1160,16 @@ public class InfiniteScrollView : MonoBehaviour
             mActiveChildrenList.Add(rectTrans);
             SetAsLastSibling(rectTrans);
             // The notice goes out before mFirstItemIndex is incremented. Changing this order would
-            // change the view slot that FirstItemIndexChange picks.
-            FirstItemIndexChange(mFirstItemIndex + mChildCount);
+            // change the view slot that FirstItemIndexChange picks. As in MoveToNext_Y, a view
+            // past the last entry is hidden instead.
+            if (mFirstItemIndex + mChildCount + 1 > mMaxItemCount)
+            {
+                rectTrans.gameObject.SetActive(false);
+            }
+            else
+            {
+                FirstItemIndexChange(mFirstItemIndex + mChildCount);
+            }
             mFirstItemIndex++;
         }
         else if (mLayoutGroupType == LayoutGroupType.Horizontal)
@@ -1186,6 +1194,7 @@ public class InfiniteScrollView : MonoBehaviour
             mActiveChildrenList.RemoveAt(index);
             mActiveChildrenList.Insert(0, rectTrans);
             SetAsFirstSibling(rectTrans);
+            rectTrans.gameObject.SetActive(true);
             // The decrement must come before the notice so the front slot is picked for the new
             // first index.
             mFirstItemIndex--;

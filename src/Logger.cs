@@ -52,9 +52,14 @@ public class Logger : MonoBehaviour
             }
         }
 
-        // Subscribed here but never removed, so the handler outlives nothing only while this
-        // component lives.
+        // Subscribed here and removed in OnDestroy, so the handler lives only as long as this
+        // component.
         Application.logMessageReceived += HandleLog;
+    }
+
+    void OnDestroy()
+    {
+        Application.logMessageReceived -= HandleLog;
     }
 
     void Update()
@@ -82,8 +87,8 @@ public class Logger : MonoBehaviour
 
     private void OnGUI()
     {
-        // Only Screen mode draws; in Console mode entries are still collected but never shown or
-        // cleared.
+        // Only Screen mode draws; Console mode leaves logs to the engine's console and collects
+        // nothing.
         if (_logMode != LogMode.Screen)
             return;
 
@@ -152,7 +157,8 @@ public class Logger : MonoBehaviour
             break;
         }
 
-        if(needAdd)
+        // Only Screen and File modes use the entries, so only they collect them.
+        if(needAdd && (_logMode == LogMode.Screen || _logMode == LogMode.File))
         {
             LogInfo info = new LogInfo();
             info._type = type;

@@ -184,10 +184,11 @@ public partial class MaterialController : MonoBehaviour
             _mainMaterial = material;
 
             MaterialManager mgr = GameClient.Singleton<MaterialManager>.Instance;
-            // Every overlay recopies the rule properties from the new main material.
+            // Every common overlay recopies the rule properties from the new main material.
             for (int i = 1; i < _materialInfoList.Count; ++i)
             {
-                mgr.ApplyRule(_materialInfoList[i]._material, _mainMaterial);
+                if (_materialInfoList[i]._isCommon)
+                    mgr.ApplyRule(_materialInfoList[i]._material, _mainMaterial);
             }
 
             RefreshUseMaterials();
@@ -204,7 +205,7 @@ public partial class MaterialController : MonoBehaviour
         if (destroy)
         {
             // Destroy mode keeps only original materials and renumbers their _index to match the
-            // rebuilt list.
+            // rebuilt list; the others, all common, go back to the manager as in OnDestroy.
             List<MaterialInfo> materialInfoList = new List<MaterialInfo>();
             for (int i = 0; i < _materialInfoList.Count; ++i)
             {
@@ -215,7 +216,7 @@ public partial class MaterialController : MonoBehaviour
                 }
                 else
                 {
-                    GameObject.Destroy(_materialInfoList[i]._material);
+                    GameClient.Singleton<MaterialManager>.Instance.FreeMaterial(_materialInfoList[i]._material);
                 }
             }
 

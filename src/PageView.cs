@@ -41,6 +41,9 @@ public class PageView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 
     public void jumpToPage(int index)
     {
+        // Page positions are built as a drag begins, so a jump builds them the same way first.
+        OnBeginDrag(null);
+        _isDraging = false;
         if (index < 0 || index >= _posList.Count)
             return;
 
@@ -121,7 +124,8 @@ public class PageView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 
     public void ResetToTop()
     {
-        // Positions exist only after the first drag, so before that there is nothing to snap to.
+        // Positions exist only after the first drag or jump, so before that there is nothing to
+        // snap to.
         if (_posList.Count == 0)
             return;
 

@@ -84,9 +84,9 @@ public class UIEffectController : MonoBehaviour
 
             for (int j = 0; j < s_ShaderPropertys.Count; ++j)
             {
-                // Accessing .material makes a per-renderer copy; renderers whose shader lacks any
-                // clip property are skipped.
-                if (!r.material.HasProperty(s_ShaderPropertyToID[s_ShaderPropertys[j]]))
+                // The shared material is checked, so renderers whose shader lacks any clip
+                // property are skipped without a per-renderer copy.
+                if (!r.sharedMaterial.HasProperty(s_ShaderPropertyToID[s_ShaderPropertys[j]]))
                 {
                     hasProperty = false;
                     break;

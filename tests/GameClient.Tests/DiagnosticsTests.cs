@@ -31,5 +31,17 @@ namespace GameClient.Tests
             Assert.Equal(level < 2, log.Contains("plain"));
             Assert.Equal(level < 3, log.Contains("warn"));
         }
+
+        [Fact]
+        public void ConsoleModeKeepsNoLogEntries()
+        {
+            TestGame.Reset("{\"LogEnable\": \"true\", \"LogMode\": \"1\", \"LogLevel\": \"1\"}");
+            var game = new GameObject("GameClient");
+            game.AddComponent<GameClient>();
+            TestGame.RunUntil(() => false, 2);
+            Debug.Log("plain");
+            TestGame.RunUntil(() => false, 2);
+            Assert.Empty((System.Collections.IList)typeof(Logger).GetField("_logInfoList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game.GetComponent<Logger>()));
+        }
     }
 }

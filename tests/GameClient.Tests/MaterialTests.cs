@@ -96,8 +96,14 @@ namespace GameClient.Tests
             Assert.Same(glow, r.sharedMaterials[1]);
             mc.ClearAllMaterial(true);
             TestGame.RunUntil(() => false, 1);
-            Assert.True(glow == null);
+            Assert.Same(glow, MaterialManager.Instance.CreateMaterial("glow", out _, out _));
             Assert.Equal("armor(Clone)", r.sharedMaterials.Single().name);
+
+            // A second original material keeps its own look when the main material changes.
+            var two = new GameObject("two", typeof(MeshRenderer)).GetComponent<Renderer>();
+            two.sharedMaterials = new[] { Mat("skin", "Hero", SkinTex), Mat("aura", "Glow", SkinTex) };
+            two.gameObject.AddComponent<MaterialController>().SetMainMaterial(Mat("armor", "Hero", ArmorTex));
+            Assert.Same(SkinTex, two.sharedMaterials[1].GetTexture("_MainTex"));
         }
     }
 }

@@ -112,9 +112,11 @@ namespace GameClient.Tests
         [InlineData(0, 6, 20, 14)] // a horizontal list
         [InlineData(1, 12, 29, 18)] // a grid of 3 columns scrolled vertically
         [InlineData(2, 8, 20, 12)] // a grid of 2 rows scrolled horizontally
+        [InlineData(2, 8, 19, 12)] // that grid with its last column half full
+        [InlineData(3, 8, 10, 2)] // that grid flung to its end
         public void HorizontalListAndGridsKeepTheirViewsInPlace(int kind, int views, int items, int lastFirst)
         {
-            var sr = View(300, kind == 2 ? 110 : 200, kind == 0 ? typeof(HorizontalLayoutGroup) : typeof(GridLayoutGroup), views, 100, 50);
+            var sr = View(300, kind >= 2 ? 110 : 200, kind == 0 ? typeof(HorizontalLayoutGroup) : typeof(GridLayoutGroup), views, 100, 50);
             sr.horizontal = kind != 1;
             sr.vertical = kind == 1;
             var g = sr.content.GetComponent<GridLayoutGroup>();
@@ -131,11 +133,13 @@ namespace GameClient.Tests
             var shown = Fill(isv, views, items);
             int perLine = g == null ? 1 : g.constraintCount, step = kind == 1 ? 60 : 110;
             Vector2 from = new Vector2(760, 340), to = kind == 1 ? new Vector2(760, 440) : new Vector2(600, 340);
-            for (int i = 0; i < 6; i++) { PointerInput.Drag(from, to, 10); TestGame.RunUntil(() => false, 60); }
+            for (int i = 0; i < 6; i++) { PointerInput.Drag(from, kind == 3 ? new Vector2(-600, 340) : to, kind == 3 ? 2 : 10); TestGame.RunUntil(() => false, 60); }
             Assert.Equal(lastFirst, isv.GetFirstItemIndex());
+            Assert.Equal(items, sr.content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Max(t => shown[int.Parse(t.name)]));
             AssertShowsItemsInPlace(sr, isv, shown, perLine, 0, step);
             PointerInput.Drag(to, from, 10);
             TestGame.RunUntil(() => false, 60);
+            Assert.Equal(views, sr.content.Cast<Transform>().Count(t => t.gameObject.activeSelf));
             AssertShowsItemsInPlace(sr, isv, shown, perLine, 0, step);
             if (kind > 0) return;
             isv.ShowItemInLeft(5);
@@ -151,19 +155,21 @@ namespace GameClient.Tests
             var pages = new List<int>();
             pv._onPageChange = pages.Add;
             TestGame.RunUntil(() => false, 2);
+            pv.jumpToPage(1);
+            Assert.Equal(-400, sr.content.anchoredPosition.x, 0);
 
             PointerInput.Drag(new Vector2(830, 300), new Vector2(-130, 300), 10);
             TestGame.RunUntil(() => false, 30);
-            Assert.Equal(-400, sr.content.anchoredPosition.x, 0);
+            Assert.Equal(-800, sr.content.anchoredPosition.x, 0);
             PointerInput.Drag(new Vector2(830, 300), new Vector2(680, 300), 10);
             TestGame.RunUntil(() => false, 30);
-            Assert.Equal(-400, sr.content.anchoredPosition.x, 0);
+            Assert.Equal(-800, sr.content.anchoredPosition.x, 0);
             pv.jumpToPage(3);
             Assert.Equal(-1200, sr.content.anchoredPosition.x, 0);
             pv.ResetToTop();
             TestGame.RunUntil(() => false, 30);
             Assert.Equal(0, sr.content.anchoredPosition.x, 0);
-            Assert.Equal(new[] { 1, 3, 0 }, pages);
+            Assert.Equal(new[] { 1, 2, 3, 0 }, pages);
         }
     }
 }

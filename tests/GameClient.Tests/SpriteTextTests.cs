@@ -56,6 +56,27 @@ namespace GameClient.Tests
         }
 
         [Fact]
+        public void ImageTextRedrawsWhenItsAtlasChanges()
+        {
+            TestGame.Reset();
+            UIManager.GetInstance().Start();
+            var main = Atlas("ui/num.ab");
+            var text = UIRootKit.Add<ImageText>(null, 100, 50);
+            text.atlasBundlePath = "ui/num.ab";
+            text.prefix = "n";
+            text.text = "1";
+            EngineHost.RunFrame();
+            text.atlasBundlePath = "";
+            EngineHost.RunFrame();
+            Assert.Empty(text.canvasRenderer.GetMesh().vertices);
+            text.atlasDesc = AssetManager.Instance.GetUIAtlasDesc("ui/num.ab", "ui_atlas_desc");
+            EngineHost.RunFrame();
+            Assert.Equal(4, text.canvasRenderer.GetMesh().vertices.Length);
+            Assert.Same(main, text.canvasRenderer.texture);
+            Assert.Equal("num_alpha", text.canvasRenderer.alphaTexture.name);
+        }
+
+        [Fact]
         public void ImgTextBuildsTheRowMeshWithTheAtlasMaterial()
         {
             TestGame.Reset();

@@ -95,6 +95,9 @@ namespace GameClient.Tests
             var text = NewText("");
             var font = new Font("head");
             var image = UIRootKit.Add<HeadInfoImage>();
+            EngineHost.RunFrame();
+            // Without a font it draws like a plain image, until a font is given.
+            Assert.Same(Texture2D.whiteTexture, image.canvasRenderer.texture);
             image.font = font;
             EngineHost.RunFrame();
             Assert.Same(font.material.mainTexture, image.canvasRenderer.texture);
