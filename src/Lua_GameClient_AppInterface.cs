@@ -21,7 +21,7 @@ public class Lua_GameClient_AppInterface : LuaObject {
 	[UnityEngine.Scripting.Preserve]
 	static public int set_StartCoroutine(IntPtr l) {
 		try {
-			GameClient.AppInterface.StartCouroutineFunc v;
+			GameClient.AppInterface.StartCoroutineFunc v;
 			int op=checkDelegate(l,2,out v);
 			if(op==0) GameClient.AppInterface.StartCoroutine=v;
 			else if(op==1) GameClient.AppInterface.StartCoroutine+=v;

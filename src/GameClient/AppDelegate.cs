@@ -21,7 +21,7 @@ namespace GameClient
         public void Start()
         {
             // Registered first so exceptions during the rest of startup also save a Lua traceback.
-            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(UnhandledExceptionEventHandler);
+            AppDomain.CurrentDomain.UnhandledException += OnUnhandledException;
             UnityEngine.Application.targetFrameRate = 45;
             UnityEngine.Application.lowMemory += OnAppLowMemory;
             // Native log output goes through LogCore into Unity's log, which stays off unless
@@ -92,9 +92,9 @@ namespace GameClient
         /// </summary>
         public bool IsFirstEnterGame()
         {
-            string appVersion = GameConfig.GetClientConfig("AppDate", string.Empty);
-            string oldAppVersion = Singleton<UserRecord>.Instance.GetString("AppDate", string.Empty);
-            return appVersion != oldAppVersion;
+            string appDate = GameConfig.GetClientConfig("AppDate", string.Empty);
+            string storedAppDate = Singleton<UserRecord>.Instance.GetString("AppDate", string.Empty);
+            return appDate != storedAppDate;
         }
 
         private void InitGameStates()
@@ -115,7 +115,7 @@ namespace GameClient
             Singleton<ScriptManager>.Instance.CallFunction("OnAppLowMemory");
         }
 
-        private void UnhandledExceptionEventHandler(object sender, UnhandledExceptionEventArgs e)
+        private void OnUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             var traceBack = Singleton<ScriptManager>.Instance.GetLuaTraceback();
             if (traceBack != null)

@@ -10,10 +10,10 @@ namespace GameClient
     /// </summary>
     public class AppInterface
     {
-        public delegate Coroutine StartCouroutineFunc(IEnumerator ienum);
+        public delegate Coroutine StartCoroutineFunc(IEnumerator ienum);
         public delegate void StopCoroutineFunc(Coroutine coroutine);
         public delegate Component AddComponentFunc(Type t);
-        public static StartCouroutineFunc StartCoroutine;
+        public static StartCoroutineFunc StartCoroutine;
         public static StopCoroutineFunc StopCoroutine;
         public static AddComponentFunc AddComponent;
     }

@@ -28,7 +28,7 @@ namespace GameClient
             _resMode = resMode;
         }
 
-        public void InitDepdency(List<string> depList)
+        public void InitDependency(List<string> depList)
         {
             if (depList != null)
             {

@@ -261,7 +261,7 @@ namespace GameClient
             List<string> depList = null;
             // Bundles with no registered dependencies get a null list.
             _dependencyMap.TryGetValue(bundleName, out depList);
-            bundleInfo.InitDepdency(depList);
+            bundleInfo.InitDependency(depList);
             
             return bundleInfo;
         }
@@ -435,7 +435,7 @@ namespace GameClient
 
                 assetInfo.TryUnload();
 
-                if (assetInfo.IsUnloaed() && _streamingAssetInfoDict.ContainsKey(assetInfo.AssetPath))
+                if (assetInfo.IsUnloaded() && _streamingAssetInfoDict.ContainsKey(assetInfo.AssetPath))
                 {
                     _streamingAssetInfoDict.Remove(assetInfo.AssetPath);
                 }

@@ -47,7 +47,7 @@ namespace GameClient
                                 // The byte count is shown in megabytes with two decimals. For
                                 // example, 5242880 bytes shows as 5.00M.
                                 string str = string.Format(GameConstants.LoadingWords[9], needLength / 1024f / 1024f);
-                                Singleton<InitModule>.Instance.InitLoadingView.ShowDonwloadTips(str,
+                                Singleton<InitModule>.Instance.InitLoadingView.ShowDownloadTips(str,
                                     () => {
                                         Singleton<GameStateMachine>.Instance.ChangeState(GameStateID.UpdateRes);
                                     },

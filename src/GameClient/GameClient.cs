@@ -55,7 +55,7 @@ namespace GameClient
         {
             // Coroutines run on this component, so they stop when this object is destroyed or
             // disabled.
-            AppInterface.StartCoroutine = new AppInterface.StartCouroutineFunc(StartCoroutine);
+            AppInterface.StartCoroutine = new AppInterface.StartCoroutineFunc(StartCoroutine);
             AppInterface.StopCoroutine = new AppInterface.StopCoroutineFunc(StopCoroutine);
             // Components are added to this same persistent object.
             AppInterface.AddComponent = new AppInterface.AddComponentFunc(gameObject.AddComponent);

@@ -11,7 +11,7 @@ namespace GameClient
     {
         private bool _isRequest = false;
         private bool _isFinish = false;
-        private bool mSyncDicthID = false;
+        private bool _isDitchIDSynced = false;
         public GetServerInfoState()
         {
         }
@@ -23,19 +23,19 @@ namespace GameClient
             Singleton<InitModule>.Instance.InitLoadingView.SetLoadingText(GameConstants.LoadingWords[1]);
             _isRequest = false;
             _isFinish = false;
-            mSyncDicthID = false;
+            _isDitchIDSynced = false;
         }
 
         public override void StateUpdate()
         {
             // No request is sent until the SDK returns a channel ID. The check runs once per
             // frame.
-            if (!mSyncDicthID)
+            if (!_isDitchIDSynced)
             {
                 // 同步渠道ID
                 if (Singleton<SdkHelper>.Instance.GetDitchID() != null)
                 {
-                    mSyncDicthID = true;
+                    _isDitchIDSynced = true;
                     GameConfig.SetClientConfig(GameConstants.DitchIDKey, Singleton<SdkHelper>.Instance.GetDitchID());
                 }
             }

@@ -127,14 +127,14 @@ namespace GameClient
         }
 
         /// <summary>
-        /// 创建Pos请求的协程 - C# 层接口
+        /// 创建Post请求的协程 - C# 层接口
         /// </summary>
         /// <param name="url"></param>
         /// <param name="form"></param>
         /// <param name="successCallback"></param>
         /// <param name="failCallback"></param>
         [SLua.DoNotToLua]
-        public static IEnumerator CreatePosRequestCoroutine(System.String url, WWWForm form, HttpSuccessCallback successCallback, HttpFailCallback failCallback)
+        public static IEnumerator CreatePostRequestCoroutine(System.String url, WWWForm form, HttpSuccessCallback successCallback, HttpFailCallback failCallback)
         {
             using (WWW www = new WWW(url, form))
             {
@@ -172,7 +172,7 @@ namespace GameClient
             }
         }
         /// <summary>
-        /// 创建Pos请求的协程
+        /// 创建Post请求的协程
         /// </summary>
         private static IEnumerator _CreatePostRequest(System.String url, WWWForm form, HttpSuccessCallback successCallback, HttpFailCallback failCallback)
         {

@@ -229,7 +229,7 @@ namespace GameClient
         /// <summary>
         /// Shows the prompt; OK or cancel hides it and runs its action.
         /// </summary>
-        public void ShowDonwloadTips(string content, Action onOK, Action onCancel)
+        public void ShowDownloadTips(string content, Action onOK, Action onCancel)
         {
             _tipsText.text = content;
             _onTipsOK = onOK;

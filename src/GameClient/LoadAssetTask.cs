@@ -24,10 +24,10 @@ namespace GameClient
         /// </summary>
         private AssetLoadRequest _request;
 
-        public LoadAssetTask(AssetBundleInfo bundleInfo, AssetLoadRequest reqeust)
+        public LoadAssetTask(AssetBundleInfo bundleInfo, AssetLoadRequest request)
         {
             _bundleInfo = bundleInfo;
-            _request = reqeust;
+            _request = request;
         }
 
         protected override bool OnStart()

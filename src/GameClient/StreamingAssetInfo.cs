@@ -112,7 +112,7 @@ namespace GameClient
             return this.State == StreamingAssetInfo.AssetState.Loaded;
         }
 
-        public bool IsUnloaed()
+        public bool IsUnloaded()
         {
             return this.State == StreamingAssetInfo.AssetState.Unload;
         }

@@ -9,8 +9,8 @@ namespace GameClient
     [DoNotToLua]
     public class UpdateResState : GameStateBase
     {
-        private int DataCurLength;
-        private int DownloadTotalLength;
+        private int _dataCurLength;
+        private int _downloadTotalLength;
 
         public override void StateEnter()
         {
@@ -23,21 +23,21 @@ namespace GameClient
             Singleton<ResDownloadMgr>.Instance.SetCoroutineNum(3);
 
             // Windows平台不需要下载优化
-            int downloadOptimizeValue = GameConfig.GetClientConfigInt("DownloadPriority", 0);
+            int priority = GameConfig.GetClientConfigInt("DownloadPriority", 0);
             // The DownloadPriority value is forced to 0 on Windows player and editor.
             if (Application.platform==RuntimePlatform.WindowsPlayer || Application.platform==RuntimePlatform.WindowsEditor)
             {
-                downloadOptimizeValue = 0;
+                priority = 0;
             }
 
-            Singleton<ResDownloadMgr>.Instance.StartDownload(downloadOptimizeValue);
+            Singleton<ResDownloadMgr>.Instance.StartDownload(priority);
 
-            DataCurLength = 0;
-            DownloadTotalLength = Singleton<ResDownloadMgr>.Instance.DownloadTotalLength;
+            _dataCurLength = 0;
+            _downloadTotalLength = Singleton<ResDownloadMgr>.Instance.DownloadTotalLength;
             // Floored at 1 so the percent division below never divides by zero.
-            if (DownloadTotalLength <= 0)
+            if (_downloadTotalLength <= 0)
             {
-                DownloadTotalLength = 1;
+                _downloadTotalLength = 1;
             }
         }
 
@@ -52,19 +52,19 @@ namespace GameClient
             else
             {
                 // Text and progress are refreshed only when the received byte count has changed.
-                if (Singleton<ResDownloadMgr>.Instance.DataCurLength != DataCurLength)
+                if (Singleton<ResDownloadMgr>.Instance.DataCurLength != _dataCurLength)
                 {
-                    DataCurLength = Singleton<ResDownloadMgr>.Instance.DataCurLength;
+                    _dataCurLength = Singleton<ResDownloadMgr>.Instance.DataCurLength;
 
                     // Shows MB progress, e.g. 5242880 of 10485760 bytes displays 5.0 / 10.0 and
                     // 0.5. Past the expected total a fixed message is shown, so the percent never
                     // goes over 1.
-                    if (Singleton<ResDownloadMgr>.Instance.DataCurLength <= DownloadTotalLength)
+                    if (Singleton<ResDownloadMgr>.Instance.DataCurLength <= _downloadTotalLength)
                     {
-                        string text = string.Format(GameConstants.LoadingWords[6], DataCurLength / 1024f / 1024f, DownloadTotalLength / 1024f / 1024f);
+                        string text = string.Format(GameConstants.LoadingWords[6], _dataCurLength / 1024f / 1024f, _downloadTotalLength / 1024f / 1024f);
                         Singleton<InitModule>.Instance.InitLoadingView.SetLoadingText(text);
 
-                        float percent = DataCurLength * 1f / DownloadTotalLength;
+                        float percent = _dataCurLength * 1f / _downloadTotalLength;
                         Singleton<InitModule>.Instance.InitLoadingView.SetLoadingPercent(percent);
                     }
                     else

@@ -194,15 +194,15 @@ namespace GameClient
                 return;
             }
 
-            _cloudVoiceSdk.RecordStopRequest((ImRecordStopResp data1) => {
+            _cloudVoiceSdk.RecordStopRequest((ImRecordStopResp data) => {
 
-                // {1} inserts the literal 1, so paramList looks like "1|path|time|ext". The upload
-                // and speech results below are ignored.
-                AddLuaCallback(LuaCallbackType.StopRecord, $"{1}|{data1.strfilepath}|{data1.time}|{data1.ext}");
+                // paramList starts with the callback type, so it looks like "1|path|time|ext". The
+                // upload and speech results below are ignored.
+                AddLuaCallback(LuaCallbackType.StopRecord, $"{(int)LuaCallbackType.StopRecord}|{data.strfilepath}|{data.time}|{data.ext}");
 
-            }, (ImUploadFileResp data2) => {
+            }, (ImUploadFileResp data) => {
 
-            }, (ImSpeechStopResp data3) => {
+            }, (ImSpeechStopResp data) => {
 
             });
         }
@@ -248,12 +248,12 @@ namespace GameClient
                     // On success this is "<SpeechVoice as int>|1|text|url|ext", five fields. On
                     // failure it is "...|0|msg|ext", four fields, so the script must check the
                     // second field before reading the rest.
-                    string paramlist = $"{(int)LuaCallbackType.SpeechVoice}|{1}|{data.text}|{data.url}|{data.ext}";
+                    string paramlist = $"{(int)LuaCallbackType.SpeechVoice}|1|{data.text}|{data.url}|{data.ext}";
                     AddLuaCallback(LuaCallbackType.SpeechVoice, paramlist);
                 }
                 else
                 {
-                    string paramlist = $"{(int)LuaCallbackType.SpeechVoice}|{0}|{data.msg}|{data.ext}";
+                    string paramlist = $"{(int)LuaCallbackType.SpeechVoice}|0|{data.msg}|{data.ext}";
                     AddLuaCallback(LuaCallbackType.SpeechVoice, paramlist);
                 }
             }, isUpload ? 1 : 0);
