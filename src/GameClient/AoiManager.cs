@@ -98,9 +98,7 @@ namespace GameClient
         /// </summary>
         public string GetWatcherListInfo()
         {
-            System.IntPtr tempPtr = System.IntPtr.Zero;
-            string str = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(tempPtr);
-            return str;
+            return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(System.IntPtr.Zero);
         }   
     }
 }

@@ -55,10 +55,10 @@ namespace GameClient
         {
             // Coroutines run on this component, so they stop when this object is destroyed or
             // disabled.
-            AppInterface.StartCoroutine = new AppInterface.StartCoroutineFunc(StartCoroutine);
-            AppInterface.StopCoroutine = new AppInterface.StopCoroutineFunc(StopCoroutine);
+            AppInterface.StartCoroutine = StartCoroutine;
+            AppInterface.StopCoroutine = StopCoroutine;
             // Components are added to this same persistent object.
-            AppInterface.AddComponent = new AppInterface.AddComponentFunc(gameObject.AddComponent);
+            AppInterface.AddComponent = gameObject.AddComponent;
         }
 
         /// <summary>

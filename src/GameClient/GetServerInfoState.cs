@@ -61,7 +61,7 @@ namespace GameClient
                     string ticket = "ticket=" + GameTool.GetMD5(string.Format("{0}&{1}{2}", channel, time, GameTool.HttpSecretKey));
                     string url = string.Format("{0}?{1}&{2}&{3}", rootUrl, channel, time, ticket);
                     Debug.LogFormat("Root Url: {0}", url);
-                    HttpRequest.CreateGetRequest(url, new HttpRequest.HttpSuccessCallback(OnHttpGetSuccess), OnHttpGetFail);
+                    HttpRequest.CreateGetRequest(url, OnHttpGetSuccess, OnHttpGetFail);
                 }
                 if (_isFinish)
                 {
@@ -82,8 +82,7 @@ namespace GameClient
             string jsonStr = Encoding.Default.GetString(data);
             Debug.Log("OnHttpGetSuccess " + jsonStr);
             Dictionary<string, string> dataDic = new Dictionary<string, string>();
-            bool ret = JsonConverter.ParseJson(data, ref dataDic);
-            if (ret == false)
+            if (!JsonConverter.ParseJson(data, ref dataDic))
             {
                 Debug.LogError("GetServerInfoState: Parse ServerConfig Error!");
                 OnHttpGetFail("Parse Error");

@@ -30,8 +30,8 @@ namespace GameClient
         /// <summary>
         /// The heartbeat payload is four zero bytes, the int 0 from BitConverter.
         /// </summary>
-        private byte[] _zeroBytes = BitConverter.GetBytes((int)0);
-        private string _zeroBytesString = Encoding.Default.GetString(BitConverter.GetBytes((int)0));
+        private byte[] _zeroBytes = BitConverter.GetBytes(0);
+        private string _zeroBytesString = Encoding.Default.GetString(BitConverter.GetBytes(0));
         private bool _heartBeatEnable = false;// 是否开启发送心跳
         private ManualResetEvent _resetEvent;// 控制线程阻塞或通过  
 

@@ -323,7 +323,7 @@ namespace GameClient
                             if (crcStr != null && crcStr == strs[3])
                             {
                                 continue;
-                            };
+                            }
 
                             ResDownloadTask task = new ResDownloadTask();
                             task._bundleName = strs[0];

@@ -54,7 +54,7 @@ namespace GameClient
             // tag it stays unset unless SetDitchID is called.
             if(_sdkTag != "linyou")
             {
-                _ditchID = GameConfig.GetClientConfig("DitchID", string.Empty);
+                _ditchID = GameConfig.GetClientConfig(GameConstants.DitchIDKey, string.Empty);
             }            
         }
 

@@ -11,7 +11,7 @@ namespace GameClient
         public StreamingAssetInfo(string path)
         {
             AssetPath = path;
-            State = StreamingAssetInfo.AssetState.Unload;
+            State = AssetState.Unload;
         }
 
         public string AssetPath
@@ -20,7 +20,7 @@ namespace GameClient
             private set;
         }
 
-        public StreamingAssetInfo.AssetState State
+        public AssetState State
         {
             get;
             private set;
@@ -36,10 +36,10 @@ namespace GameClient
         /// </summary>
         public void LoadAssetAsync()
         {
-            if (State == StreamingAssetInfo.AssetState.Unload)
+            if (State == AssetState.Unload)
             {
-                this.State = StreamingAssetInfo.AssetState.Loading;
-                AppInterface.StartCoroutine(this.LoadAssetCoroutine());
+                State = AssetState.Loading;
+                AppInterface.StartCoroutine(LoadAssetCoroutine());
             }
         }
 
@@ -61,7 +61,7 @@ namespace GameClient
                 {
                     // The state becomes Loaded even when the request failed. GetTexture2D and
                     // GetText check error and return null in that case.
-                    this.State = StreamingAssetInfo.AssetState.Loaded;
+                    State = AssetState.Loaded;
                 }
             }
             catch (Exception e)
@@ -88,13 +88,13 @@ namespace GameClient
 
         private void _Unload()
         {
-            if (this._www != null)
+            if (_www != null)
             {
-                this._www.Dispose();
-                this._www = null;
+                _www.Dispose();
+                _www = null;
             }
 
-            this.State = StreamingAssetInfo.AssetState.Unload;
+            State = AssetState.Unload;
         }
 
         public void AddRef()
@@ -109,12 +109,12 @@ namespace GameClient
 
         public bool IsLoaded()
         {
-            return this.State == StreamingAssetInfo.AssetState.Loaded;
+            return State == AssetState.Loaded;
         }
 
         public bool IsUnloaded()
         {
-            return this.State == StreamingAssetInfo.AssetState.Unload;
+            return State == AssetState.Unload;
         }
 
         /// <summary>
@@ -122,18 +122,18 @@ namespace GameClient
         /// </summary>
         public Texture2D GetTexture2D()
         {
-            if (this.IsLoaded() && this._www != null && this._www.error == null)
+            if (IsLoaded() && _www != null && _www.error == null)
             {
-                return this._www.texture;
+                return _www.texture;
             }
             return null;
         }
 
         public string GetText()
         {
-            if (this.IsLoaded() && this._www != null && this._www.error == null)
+            if (IsLoaded() && _www != null && _www.error == null)
             {
-                return this._www.text;
+                return _www.text;
             }
             return null;
         }
