@@ -59,22 +59,22 @@ public static class GameObjectExtension
     /// Returns the previous layer so a caller can restore it afterwards; children are left
     /// unchanged.
     /// </summary>
-    public static int SetLayer(this GameObject go, int layerName)
+    public static int SetLayer(this GameObject go, int layer)
     {
-        var oldLayerName = go.layer;
-        go.layer = layerName;
-        return oldLayerName;
+        var oldLayer = go.layer;
+        go.layer = layer;
+        return oldLayer;
     }
 
     //设置层级，若changeChildren为true则包含所有的孩子
-    public static void SetLayer(this GameObject go, int layerName, bool changeChildren)
+    public static void SetLayer(this GameObject go, int layer, bool changeChildren)
     {
-        go.layer = layerName;
+        go.layer = layer;
         if (changeChildren)
         {
             foreach (Transform t in go.transform)
             {
-                SetLayer(t.gameObject, layerName, changeChildren);
+                SetLayer(t.gameObject, layer, changeChildren);
             }
         }
     }

@@ -264,10 +264,10 @@ public class ImgText : MonoBehaviour {
                 UIAtlasDesc atlasDesc = sAtlasDescMap [bundlePath];
                 var shader = GetShader(ShaderName);
                 var mat = new Material(shader);
-                var _MainTexture = atlasDesc.GetMainTexture();
-                var _AlphaTexture = _MainTexture == null ? null : atlasDesc.GetAlphaTexture(_MainTexture.name);
-                mat.SetTexture("_MainTex", _MainTexture);
-                mat.SetTexture("_AlphaTex", _AlphaTexture);
+                var mainTexture = atlasDesc.GetMainTexture();
+                var alphaTexture = mainTexture == null ? null : atlasDesc.GetAlphaTexture(mainTexture.name);
+                mat.SetTexture("_MainTex", mainTexture);
+                mat.SetTexture("_AlphaTex", alphaTexture);
                 sMaterialMap.Add (bundlePath, mat);
             }
         }

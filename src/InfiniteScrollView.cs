@@ -908,9 +908,9 @@ public class InfiniteScrollView : MonoBehaviour
         }
 
         // 设置内容区域尺寸
-        float height = (mFirstItemIndex + mActiveItemCount) * (mResetInfo.itemSizeDelta.x + mResetInfo.spacingX) - mResetInfo.spacingX + mResetInfo.padding.left + mResetInfo.padding.right;
+        float contentWidth = (mFirstItemIndex + mActiveItemCount) * (mResetInfo.itemSizeDelta.x + mResetInfo.spacingX) - mResetInfo.spacingX + mResetInfo.padding.left + mResetInfo.padding.right;
         Vector2 positon;
-        positon.x = height;
+        positon.x = contentWidth;
         positon.y = mContentTran.sizeDelta.y;
         mContentTran.sizeDelta = positon;
 
@@ -1315,7 +1315,7 @@ public class InfiniteScrollView : MonoBehaviour
     /// <summary>
     /// 根据第一个Item索引计算布局顶部内边距
     /// </summary>
-    private void CalcLayoutBottom()
+    private void CalcLayoutTopPadding()
     {
         if (mLayoutGroupType == LayoutGroupType.Grid)
         {
@@ -1329,9 +1329,9 @@ public class InfiniteScrollView : MonoBehaviour
         }
         else if (mLayoutGroupType == LayoutGroupType.Vertical)
         {
-            int c = mFirstItemIndex;
+            int rowIndex = mFirstItemIndex;
             float itemHeight = mResetInfo.itemSizeDelta.y;
-            mLayoutGroup.padding.top = (int)(c * (mResetInfo.padding.top + itemHeight) + mResetInfo.spacingY);
+            mLayoutGroup.padding.top = (int)(rowIndex * (mResetInfo.padding.top + itemHeight) + mResetInfo.spacingY);
         }
     }
 

@@ -60,10 +60,10 @@ public class ShaderRuleDesc : ScriptableObject
 
     public ShaderRuleItem GetShaderRuleItem(string name)
     {
-        ShaderRuleItem list = null;
-        if(_shaderRuleMap.TryGetValue(name, out list))
+        ShaderRuleItem item = null;
+        if(_shaderRuleMap.TryGetValue(name, out item))
         {
-            return list;
+            return item;
         }
         return null;
     }
