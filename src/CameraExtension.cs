@@ -53,8 +53,7 @@ public static class CameraExtension
     public static bool IsTouchInsideUI(this Camera camera, RectTransform rectTransform, float x, float y)
     {
         tempVec2.Set(x, y);
-        bool isInside = RectTransformUtility.RectangleContainsScreenPoint(rectTransform, tempVec2, camera);
-        return isInside;
+        return RectTransformUtility.RectangleContainsScreenPoint(rectTransform, tempVec2, camera);
     }
 
     public static float GetSceneUIDistance(this Camera camera, float scaleFactor)

@@ -269,7 +269,6 @@ public class ImageText : Image {
         if (_atlasDesc == null || string.IsNullOrEmpty(_prefix) || string.IsNullOrEmpty(_text)) {
             return;
         }
-        var rect = GetPixelAdjustedRect();
         Vector2 startPos = Vector2.zero;
         CalcStartPos(out startPos);
 

@@ -178,8 +178,7 @@ public class InfiniteScrollView : MonoBehaviour
         }
 
         // 注册滚动视图值改变事件
-        UnityAction<Vector2> uA = new UnityAction<Vector2>(OnValueChanged);
-        mScrollRect.onValueChanged.AddListener(uA);
+        mScrollRect.onValueChanged.AddListener(OnValueChanged);
     }
 
     /// <summary>
@@ -615,7 +614,7 @@ public class InfiniteScrollView : MonoBehaviour
                 for (int i = mActiveItemCount; i < active; i++)
                 {
                     GetItem(i).gameObject.SetActive(true);
-                    GetItem(i).SetSiblingIndex(i); ;
+                    GetItem(i).SetSiblingIndex(i);
                 }
                 mActiveItemCount = active;
             }

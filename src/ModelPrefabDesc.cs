@@ -71,7 +71,7 @@ public class ModelPrefabDesc : ScriptableObject
         if (_modelObj == null)
             return null;
 
-        GameObject obj = (GameObject)GameObject.Instantiate(_modelObj);
+        GameObject obj = GameObject.Instantiate(_modelObj);
         Animator ator = obj.GetComponent<Animator>();
         // Clips replace same-named clips in the default controller; a name absent there is not
         // added.
@@ -125,7 +125,7 @@ public class ModelPrefabDesc : ScriptableObject
         if (_material != null)
         {
             // A new instance each call; the caller owns it.
-            return (Material)GameObject.Instantiate(_material);
+            return GameObject.Instantiate(_material);
         }
 
         return null;
@@ -135,7 +135,7 @@ public class ModelPrefabDesc : ScriptableObject
     {
         if (_uiMaterial != null)
         {
-            return (Material)GameObject.Instantiate(_uiMaterial);
+            return GameObject.Instantiate(_uiMaterial);
         }
 
         return null;

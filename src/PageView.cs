@@ -73,7 +73,7 @@ public class PageView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         {
             // Scrollable span in pixels; page ii sits at ii viewport widths into it, e.g. viewport
             // 400, content 1600: pages at 0, 1/3, 2/3, 1.
-            float target_width = (float)(_rect.content.rect.width - GetComponent<RectTransform>().rect.width);
+            float target_width = _rect.content.rect.width - GetComponent<RectTransform>().rect.width;
             _posList.Clear();
             _posList.Add(0);
             // The first and last pages are pinned to 0 and 1, so even with a single child the list

@@ -67,8 +67,6 @@ public class TextSpacing : BaseMeshEffect
         var verts = new List<UIVertex>();
         vh.GetUIVertexStream(verts);
 
-        var indexCount = vh.currentIndexCount;
-
         // Lines are found by splitting the source string on newline, so rich-text tags or wrapped
         // lines shift the vertex ranges away from the glyphs.
         string[] lines = text.text.Split('\n');//每一行

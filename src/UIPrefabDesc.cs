@@ -106,11 +106,8 @@ public class UIPrefabDesc : ScriptableObject
             return null;
         Init();
         GameObject go = Instantiate(_uiPrefab);
-        Sprite defaultSprite = GameConfig.DefaultSprite;
         Transform tf = go.transform;
         Transform tfTarget = null;
-        Image img = null;
-        Sprite sprite = null;
         SpriteInfo info = null;
         for (int i = 0; i < _spriteInfoList.Count; ++i)
         {

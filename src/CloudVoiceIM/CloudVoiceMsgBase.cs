@@ -20,31 +20,31 @@ public class CloudVoiceMsgBase
 	{
 		switch (CmdId)
 		{
-		case 0x11003:
+		case (uint)ProtocolEnum.IM_THIRD_LOGIN_RESP:
 			return new ImThirdLoginResp(Parser);
-		case 0x19002:
+		case (uint)ProtocolEnum.IM_RECORD_STOP_RESP:
 			return new ImRecordStopResp(Parser);
-		case 0x19009:
+		case (uint)ProtocolEnum.IM_SPEECH_STOP_RESP:
 			return new ImSpeechStopResp(Parser);
-		case 0x19004:
+		case (uint)ProtocolEnum.IM_RECORD_FINISHPLAY_RESP:
 			return new ImRecordFinishPlayResp(Parser);
-		case 0x11016:
+		case (uint)ProtocolEnum.IM_NET_STATE_NOTIFY:
 			return new ImNetStateNotify(Parser);
-		case 0x19015:
+		case (uint)ProtocolEnum.IM_RECORD_VOLUME_NOTIFY:
 			return new ImRecordVolumeNotify(Parser);
-		case 0x11013:
+		case (uint)ProtocolEnum.IM_RECONNECTION_NOTIFY:
 			return new ImReconnectionNotify(Parser);
-		case 0x19011:
+		case (uint)ProtocolEnum.IM_UPLOAD_FILE_RESP:
 			return new ImUploadFileResp(Parser);
-		case 0x19013:
+		case (uint)ProtocolEnum.IM_DOWNLOAD_FILE_RESP:
 			return new ImDownLoadFileResp(Parser);
-		case 0x19016:
+		case (uint)ProtocolEnum.IM_PLAY_PERCENT_NOTIFY:
 			return new ImPlayPercentNotify(Parser);
-		case 0x11015:
+		case (uint)ProtocolEnum.IM_GET_THIRDBINDINFO_RESP:
 			return new ImGetThirdBindInfoResp(Parser);
-		case 0x16008:
+		case (uint)ProtocolEnum.IM_CHANNEL_LOGIN_RESP:
 			return new ImChannelLoginResp(Parser);
-		case 0x19024:
+		case (uint)ProtocolEnum.IM_TEXT_TO_VOICE_RESP:
 			return new ImTextToVoiceResp(Parser);
 		default:
 			return null;
