@@ -70,8 +70,8 @@ public class Lua_DG_Tweening_Core_TweenerCore_3_UnityEngine_Vector3_UnityEngine_
 				pushValue(l,ret);
 				return 2;
 			}
-			// Any other argument count is reported back as false plus a message, not raised, so
-			// callers must check the flag rather than rely on an error.
+			// Any other argument count pushes false plus a message, which the Lua side raises as an
+			// error.
 			pushValue(l, false);
             LuaDLL.lua_pushstring(l, "No matched override function to call");
             return 2;

@@ -122,7 +122,7 @@ public class Lua_GameClient_ResDownloadMgr : SLua.LuaObject
         {
             GameClient.ResDownloadMgr self=(GameClient.ResDownloadMgr)checkSelf(l);
             // Completion is reported through IsGetFileListFinish and IsGetFileListSuccess;
-            // failures the manager retries are bounded by _getFileListRetryCount.
+            // failures the manager retries are counted in _getFileListRetryCount.
             self.StartGetFileList();
 			pushValue(l,true);
             return 1;
@@ -285,12 +285,11 @@ public class Lua_GameClient_ResDownloadMgr : SLua.LuaObject
     {
         try
         {
-            GameClient.ResDownloadMgr o;
             // Static accessor (_s suffix), so no self argument is checked; Lua calls it with dot
             // syntax.
-            o=GameClient.ResDownloadMgr.GetInstance();
+            var ret=GameClient.ResDownloadMgr.GetInstance();
 			pushValue(l,true);
-			pushValue(l,o);
+			pushValue(l,ret);
             return 2;
         }
         catch (Exception e)
@@ -615,7 +614,8 @@ public class Lua_GameClient_ResDownloadMgr : SLua.LuaObject
 		addMember(l,SetFileFinishCallback);
 		addMember(l,GetInstance_s);
 		// GetDownloadList is registered straight from ResDownloadMgr with no wrapper here, so its
-		// argument and result handling lives in that method; the trailing true marks it static.
+		// argument and result handling lives in that method; the trailing true registers it as an
+		// instance method, called with ':'.
 		addMember(l,GameClient.ResDownloadMgr.GetDownloadList,true);
 		// Only _getFileListRetryCount has a setter; every other field and property is read-only
 		// from Lua, and assigning one raises an error.
