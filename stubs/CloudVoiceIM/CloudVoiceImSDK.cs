@@ -14,7 +14,7 @@ namespace CloudVoiceIM
         string _dir, _recPath, _recExt;
         float _recStart;
         // The service's answers, each with the frame it was asked on.
-        readonly Queue<KeyValuePair<int, Action>> _service = new Queue<KeyValuePair<int, Action>>();
+        readonly Queue<KeyValuePair<int, Action>> _answers = new Queue<KeyValuePair<int, Action>>();
         // Callbacks of requests awaiting their answer, first asked first answered, by message type.
         readonly Dictionary<Type, Queue<Action<object>>> _waits = new Dictionary<Type, Queue<Action<object>>>();
 
@@ -102,7 +102,7 @@ namespace CloudVoiceIM
             q.Enqueue(m => cb((T)m));
             EventListenerManager.RemoveListener(p, OnMessage); // keeps exactly one OnMessage listener
             EventListenerManager.AddListener(p, OnMessage);
-            _service.Enqueue(new KeyValuePair<int, Action>(Time.frameCount, () =>
+            _answers.Enqueue(new KeyValuePair<int, Action>(Time.frameCount, () =>
             {
                 uint parser = CloudVoiceImInterface.parser_new(fields);
                 CloudVoiceMsgBase.GetMsg((uint)p, parser);
@@ -117,7 +117,7 @@ namespace CloudVoiceIM
 
         void Update()
         {
-            while (_service.Count > 0 && _service.Peek().Key < Time.frameCount) _service.Dequeue().Value();
+            while (_answers.Count > 0 && _answers.Peek().Key < Time.frameCount) _answers.Dequeue().Value();
             while (CloudVoiceImInterface.eventQueue.Count > 0)
             {
                 InvokeEventClass e = CloudVoiceImInterface.eventQueue.Dequeue();

@@ -122,14 +122,14 @@ return B";
             s.PushCFunction(tramp(log)); s.SetField(-2, "log");
             s.Call(1, 1);
             boot = s.Ref(LuaRegistry.Index);
-            ErrorHandler = refB(s, "tb");
-            cache = refB(s, "cache");
-            mt0 = refB(s, "mt0");
+            ErrorHandler = refBootField(s, "tb");
+            cache = refBootField(s, "cache");
+            mt0 = refBootField(s, "mt0");
         }
 
-        static int refB(Lua s, string k) { B(s, k); return s.Ref(LuaRegistry.Index); }
+        static int refBootField(Lua s, string k) { pushBootField(s, k); return s.Ref(LuaRegistry.Index); }
 
-        static void B(Lua s, string k)
+        static void pushBootField(Lua s, string k)
         {
             s.RawGetInteger(LuaRegistry.Index, boot);
             s.GetField(-1, k);
@@ -147,7 +147,7 @@ return B";
         static void pushFn(IntPtr l, LuaCSFunction f)
         {
             var s = S(l);
-            B(s, "W");
+            pushBootField(s, "W");
             s.PushCFunction(tramp(f));
             s.Call(1, 1);
         }
@@ -441,7 +441,7 @@ return B";
         public static void getTypeTable(IntPtr l, string name)
         {
             var s = S(l);
-            B(s, "class");
+            pushBootField(s, "class");
             s.PushString(name);
             s.Call(1, 1);
         }
@@ -449,7 +449,7 @@ return B";
         public static void getEnumTable(IntPtr l, string name)
         {
             var s = S(l);
-            B(s, "path");
+            pushBootField(s, "path");
             s.PushString(name);
             s.Call(1, 1);
         }
@@ -496,7 +496,7 @@ return B";
                 pushFn(l, ctor);
                 s.SetField(-2, "ctor");
             }
-            B(s, "finish");
+            pushBootField(s, "finish");
             s.PushCopy(-2);
             s.Call(1, 1);
             mts[t] = s.Ref(LuaRegistry.Index);

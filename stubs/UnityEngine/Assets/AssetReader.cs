@@ -47,7 +47,7 @@ namespace UnityEngine
         // A prefab and its children, in no scene; a Transform or RectTransform entry sets the transform the object has.
         static GameObject Prefab(JObject j, Func<string, Object> named)
         {
-            var g = new GameObject((string)j["name"] ?? "") { asset = true, self = (bool?)j["active"] ?? true };
+            var g = new GameObject((string)j["name"] ?? "") { asset = true, active = (bool?)j["active"] ?? true };
             foreach (JObject c in j["components"] ?? new JArray())
             {
                 var t = Find((string)c["type"]);

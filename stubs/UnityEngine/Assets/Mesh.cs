@@ -11,11 +11,11 @@ namespace UnityEngine
         int[] t = new int[0];
 
         // Arrays are copied in and out, as Unity does, so a copied mesh never shares them.
-        static T[] Cp<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
-        public Vector3[] vertices { get => Cp(v); set => v = Cp(value); }
-        public Vector2[] uv { get => Cp(u); set => u = Cp(value); }
-        public Color[] colors { get => Cp(c); set => c = Cp(value); }
-        public int[] triangles { get => Cp(t); set => t = Cp(value); }
+        static T[] CopyOf<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
+        public Vector3[] vertices { get => CopyOf(v); set => v = CopyOf(value); }
+        public Vector2[] uv { get => CopyOf(u); set => u = CopyOf(value); }
+        public Color[] colors { get => CopyOf(c); set => c = CopyOf(value); }
+        public int[] triangles { get => CopyOf(t); set => t = CopyOf(value); }
 
         public void Clear() { v = new Vector3[0]; u = new Vector2[0]; c = new Color[0]; t = new int[0]; }
         public void MarkDynamic() { }

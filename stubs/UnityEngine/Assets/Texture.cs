@@ -20,11 +20,11 @@ namespace UnityEngine
         public bool LoadImage(byte[] data)
         {
             bool png = data != null && data.Length > 23 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G';
-            if (png) { width = BE(data, 16); height = BE(data, 20); }
+            if (png) { width = ReadBigEndianInt32(data, 16); height = ReadBigEndianInt32(data, 20); }
             return png;
         }
 
-        static int BE(byte[] b, int i) => b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3];
+        static int ReadBigEndianInt32(byte[] b, int i) => b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3];
     }
 
     public class RenderTexture : Texture

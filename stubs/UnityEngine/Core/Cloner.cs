@@ -20,28 +20,28 @@ namespace UnityEngine
         internal static Dictionary<object, object> CloneGameObject(GameObject src)
         {
             var map = new Dictionary<object, object>(new RefEq());
-            var pairs = new List<Component>();
-            Build(src, null, map, pairs);
-            foreach (var c in pairs) CopyFields(c, map[c], map);
+            var originals = new List<Component>();
+            Build(src, null, map, originals);
+            foreach (var c in originals) CopyFields(c, map[c], map);
             return map;
         }
 
-        static void Build(GameObject s, Transform parent, Dictionary<object, object> map, List<Component> pairs)
+        static void Build(GameObject s, Transform parent, Dictionary<object, object> map, List<Component> originals)
         {
-            var g = new GameObject(s.tr.GetType(), s.name) { self = s.self, layer = s.layer, tag = s.tag };
+            var g = new GameObject(s.tr.GetType(), s.name) { active = s.active, layer = s.layer, tag = s.tag };
             Transform st = s.tr, t = g.tr;
             t.lp = st.lp; t.lr = st.lr; t.ls = st.ls;
             if (parent != null) { t.par = parent; parent.children.Add(t); }
-            map[s] = g; map[st] = t; pairs.Add(st);
+            map[s] = g; map[st] = t; originals.Add(st);
             foreach (var c in s.comps)
             {
                 if (c == st) continue;
                 var n = (Component)Activator.CreateInstance(c.GetType(), true);
                 g.Attach(n);
                 if (c is Behaviour b) ((Behaviour)n).enabled = b.enabled;
-                map[c] = n; pairs.Add(c);
+                map[c] = n; originals.Add(c);
             }
-            foreach (var ch in st.children) Build(ch.go, t, map, pairs);
+            foreach (var ch in st.children) Build(ch.go, t, map, originals);
         }
 
         static readonly Assembly engine = typeof(Object).Assembly;

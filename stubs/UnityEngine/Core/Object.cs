@@ -67,7 +67,7 @@ namespace UnityEngine
         internal readonly List<Component> comps = new List<Component>();
         internal Transform tr;
         // A prefab read from an asset entry is in no scene: inactive in the hierarchy until Instantiate copies it.
-        internal bool self = true, dying, asset;
+        internal bool active = true, dying, asset;
         public int layer;
         public string tag = "Untagged";
 
@@ -84,14 +84,14 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components) : this(null, name) { foreach (var t in components) AddComponent(t); }
 
         public Transform transform => tr;
-        public bool activeSelf => self;
-        public bool activeInHierarchy => self && !asset && !dying && !destroyed && (tr.parent is null || tr.parent.go.activeInHierarchy);
+        public bool activeSelf => active;
+        public bool activeInHierarchy => active && !asset && !dying && !destroyed && (tr.parent is null || tr.parent.go.activeInHierarchy);
 
         public void SetActive(bool value)
         {
-            if (value == self) return;
+            if (value == active) return;
             var was = activeInHierarchy;
-            self = value;
+            active = value;
             if (activeInHierarchy != was) { if (value) Activate(); else Deactivate(); }
         }
 
@@ -104,14 +104,14 @@ namespace UnityEngine
                     if (!b.awoken) { b.awoken = true; EngineHost.Message(b, "Awake"); }
                     b.Refresh();
                 }
-            foreach (var t in tr.children.ToArray()) if (t.go.self && activeInHierarchy) t.go.Activate();
+            foreach (var t in tr.children.ToArray()) if (t.go.active && activeInHierarchy) t.go.Activate();
         }
 
         internal void Deactivate()
         {
             foreach (var c in comps.ToArray())
                 if (c is Behaviour b) { b.Refresh(); if (b is MonoBehaviour m) m.StopAllCoroutines(); }
-            foreach (var t in tr.children.ToArray()) if (t.go.self) t.go.Deactivate();
+            foreach (var t in tr.children.ToArray()) if (t.go.active) t.go.Deactivate();
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

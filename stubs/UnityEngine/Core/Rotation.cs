@@ -58,8 +58,8 @@ namespace UnityEngine
     public struct Matrix4x4
     {
         public float m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33;
-        float[] A => new[] { m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33 };
-        static Matrix4x4 M(float[] a) => new Matrix4x4
+        float[] Elements => new[] { m00, m10, m20, m30, m01, m11, m21, m31, m02, m12, m22, m32, m03, m13, m23, m33 };
+        static Matrix4x4 FromElements(float[] a) => new Matrix4x4
         {
             m00 = a[0], m10 = a[1], m20 = a[2], m30 = a[3], m01 = a[4], m11 = a[5], m21 = a[6], m31 = a[7],
             m02 = a[8], m12 = a[9], m22 = a[10], m32 = a[11], m03 = a[12], m13 = a[13], m23 = a[14], m33 = a[15]
@@ -69,9 +69,9 @@ namespace UnityEngine
         // Element [row r, column c] is a[r + 4c].
         public static Matrix4x4 operator *(Matrix4x4 x, Matrix4x4 y)
         {
-            float[] a = x.A, b = y.A, m = new float[16];
+            float[] a = x.Elements, b = y.Elements, m = new float[16];
             for (int i = 0; i < 16; i++) for (int k = 0; k < 4; k++) m[i] += a[i % 4 + k * 4] * b[k + i / 4 * 4];
-            return M(m);
+            return FromElements(m);
         }
         public Vector3 MultiplyVector(Vector3 p) => new Vector3(m00 * p.x + m01 * p.y + m02 * p.z, m10 * p.x + m11 * p.y + m12 * p.z, m20 * p.x + m21 * p.y + m22 * p.z);
         public Vector3 MultiplyPoint3x4(Vector3 p) => MultiplyVector(p) + new Vector3(m03, m13, m23);
@@ -79,7 +79,7 @@ namespace UnityEngine
         public static Matrix4x4 TRS(Vector3 t, Quaternion q, Vector3 s)
         {
             Vector3 x = q * new Vector3(s.x, 0, 0), y = q * new Vector3(0, s.y, 0), z = q * new Vector3(0, 0, s.z);
-            return M(new[] { x.x, x.y, x.z, 0, y.x, y.y, y.z, 0, z.x, z.y, z.z, 0, t.x, t.y, t.z, 1 });
+            return FromElements(new[] { x.x, x.y, x.z, 0, y.x, y.y, y.z, 0, z.x, z.y, z.z, 0, t.x, t.y, t.z, 1 });
         }
 
         public Matrix4x4 inverse
@@ -87,7 +87,7 @@ namespace UnityEngine
             get
             {
                 // Gauss-Jordan elimination with partial pivoting.
-                float[] a = A, v = identity.A;
+                float[] a = Elements, v = identity.Elements;
                 for (int c = 0; c < 4; c++)
                 {
                     int p = c;
@@ -105,7 +105,7 @@ namespace UnityEngine
                         if (r != c && f != 0) for (int k = 0; k < 16; k += 4) { a[r + k] -= f * a[c + k]; v[r + k] -= f * v[c + k]; }
                     }
                 }
-                return M(v);
+                return FromElements(v);
             }
         }
     }

@@ -145,10 +145,10 @@ namespace UnityEngine.UI
         ScaleMode sm;
         Vector2 res = new Vector2(800, 600);
         float match;
-        public ScaleMode uiScaleMode { get => sm; set { sm = value; U(); } }
-        public Vector2 referenceResolution { get => res; set { res = value; U(); } }
-        public float matchWidthOrHeight { get => match; set { match = value; U(); } }
-        void U() => GetComponent<Canvas>()?.UpdateRoot();
+        public ScaleMode uiScaleMode { get => sm; set { sm = value; UpdateCanvas(); } }
+        public Vector2 referenceResolution { get => res; set { res = value; UpdateCanvas(); } }
+        public float matchWidthOrHeight { get => match; set { match = value; UpdateCanvas(); } }
+        void UpdateCanvas() => GetComponent<Canvas>()?.UpdateRoot();
 
         internal float Compute()
         {

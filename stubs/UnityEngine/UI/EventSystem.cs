@@ -111,14 +111,14 @@ namespace UnityEngine.EventSystems
     public static class ExecuteEvents
     {
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
-        static PointerEventData P(BaseEventData d) => (PointerEventData)d;
-        public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown(P(d));
-        public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp(P(d));
-        public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick(P(d));
-        public static readonly EventFunction<IInitializePotentialDragHandler> initializePotentialDrag = (h, d) => h.OnInitializePotentialDrag(P(d));
-        public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag(P(d));
-        public static readonly EventFunction<IDragHandler> dragHandler = (h, d) => h.OnDrag(P(d));
-        public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, d) => h.OnEndDrag(P(d));
+        static PointerEventData AsPointerEventData(BaseEventData d) => (PointerEventData)d;
+        public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown(AsPointerEventData(d));
+        public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp(AsPointerEventData(d));
+        public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick(AsPointerEventData(d));
+        public static readonly EventFunction<IInitializePotentialDragHandler> initializePotentialDrag = (h, d) => h.OnInitializePotentialDrag(AsPointerEventData(d));
+        public static readonly EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag(AsPointerEventData(d));
+        public static readonly EventFunction<IDragHandler> dragHandler = (h, d) => h.OnDrag(AsPointerEventData(d));
+        public static readonly EventFunction<IEndDragHandler> endDragHandler = (h, d) => h.OnEndDrag(AsPointerEventData(d));
 
         static List<T> Handlers<T>(GameObject go) where T : IEventSystemHandler
         {
@@ -155,7 +155,7 @@ namespace UnityEngine.EventSystems
     // screen points to the topmost raycast target of EventSystem.current, as the input module would.
     public static class PointerInput
     {
-        static PointerEventData e;
+        static PointerEventData press;
 
         public static GameObject Raycast(Vector2 screenPosition, out RaycastResult hit)
         {
@@ -173,37 +173,37 @@ namespace UnityEngine.EventSystems
         public static GameObject Down(Vector2 screenPosition)
         {
             var go = Raycast(screenPosition, out var hit);
-            e = new PointerEventData(EventSystem.current) { position = screenPosition, pressPosition = screenPosition, eligibleForClick = true, pointerCurrentRaycast = hit, pointerPressRaycast = hit };
+            press = new PointerEventData(EventSystem.current) { position = screenPosition, pressPosition = screenPosition, eligibleForClick = true, pointerCurrentRaycast = hit, pointerPressRaycast = hit };
             if (go == null) return null;
-            e.pointerPress = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
-            e.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
-            if (e.pointerDrag != null) ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.initializePotentialDrag);
+            press.pointerPress = ExecuteEvents.ExecuteHierarchy(go, press, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+            press.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
+            if (press.pointerDrag != null) ExecuteEvents.Execute(press.pointerDrag, press, ExecuteEvents.initializePotentialDrag);
             return go;
         }
 
         // Move while pressed: begins the drag past EventSystem.pixelDragThreshold, then drags.
         public static void Move(Vector2 screenPosition)
         {
-            if (e == null) return;
-            e.position = screenPosition;
+            if (press == null) return;
+            press.position = screenPosition;
             Raycast(screenPosition, out var hit);
-            e.pointerCurrentRaycast = hit;
-            if (e.pointerDrag == null) return;
-            float t = EventSystem.current != null ? EventSystem.current.pixelDragThreshold : 0;
-            if (!e.dragging && (!e.useDragThreshold || (screenPosition - e.pressPosition).sqrMagnitude >= t * t))
+            press.pointerCurrentRaycast = hit;
+            if (press.pointerDrag == null) return;
+            float threshold = EventSystem.current != null ? EventSystem.current.pixelDragThreshold : 0;
+            if (!press.dragging && (!press.useDragThreshold || (screenPosition - press.pressPosition).sqrMagnitude >= threshold * threshold))
             {
-                ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.beginDragHandler);
-                e.dragging = true;
-                e.eligibleForClick = false;
+                ExecuteEvents.Execute(press.pointerDrag, press, ExecuteEvents.beginDragHandler);
+                press.dragging = true;
+                press.eligibleForClick = false;
             }
-            if (e.dragging) ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.dragHandler);
+            if (press.dragging) ExecuteEvents.Execute(press.pointerDrag, press, ExecuteEvents.dragHandler);
         }
 
         // Release: pointer up, a click when released over the pressed object, end of drag.
         public static void Up(Vector2 screenPosition)
         {
-            if (e == null) return;
-            var p = e;
+            if (press == null) return;
+            var p = press;
             if (p.position != screenPosition) Move(screenPosition);
             var go = p.pointerCurrentRaycast.gameObject;
             ExecuteEvents.Execute(p.pointerPress, p, ExecuteEvents.pointerUpHandler);
@@ -212,7 +212,7 @@ namespace UnityEngine.EventSystems
             if (p.dragging) ExecuteEvents.Execute(p.pointerDrag, p, ExecuteEvents.endDragHandler);
             p.dragging = false;
             p.pointerPress = p.pointerDrag = null;
-            e = null;
+            press = null;
         }
 
         public static GameObject Click(Vector2 screenPosition)
